@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ChangeScene : MonoBehaviour {
+
+    public string m_strNextScene;
+
+    void OnClick()
+    {
+        Application.LoadLevel(m_strNextScene);
+    }
+}
