@@ -3,6 +3,14 @@ using System.Collections.Generic;
 
 public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
 
+    // 스킬을 증폭하는 아티팩트 번호 (GetArtifactKey)
+    public enum ARTIFACT_TYPE
+    {
+        DRUID = 1,
+        SWORD = 13,
+        CUP = 14
+    }
+
     private Dictionary<int, ArtifactInfo> m_DicArtifactProto = new Dictionary<int,ArtifactInfo>();
 
     private List<int> m_ListNonUseArtifact = new List<int>();

@@ -24,7 +24,8 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
         HOLY_GRAIL,   
         WIND_SWORD_LUCKY_BOX,
         BERSERKER_LUCKY_BOX,
-        SKILL_END
+        SKILL_END,
+        SKILL_NONE
     }
 
     private GameObject m_PlayerSkillParent;

@@ -1,0 +1,229 @@
+// The host example: plays Unity's part for the game's scripts. It builds the loading scene from
+// scenes.txt, steps frames of 1/30 s and takes commands from standard input, one a line:
+//   tap | click PATH | hold PATH SECONDS | wait SECONDS | key escape | show [PATH] | quit
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+static class Program
+{
+    static int s_iShownExceptions = 0;
+
+    static int Main()
+    {
+        // The stand-in finds component types by name among the loaded assemblies.
+        Type tGame = typeof(GameMgr);
+
+        UnityHost.LoadScenes(ScenesFile());
+        UnityHost.LoadScene(0);
+        UnityHost.Frame();
+        PrintNewExceptions();
+
+        string strLine;
+        while (!UnityHost.HasQuit && (strLine = Console.ReadLine()) != null)
+        {
+            strLine = strLine.Trim();
+            if (strLine.Length == 0 || strLine.StartsWith("#"))
+                continue;
+            try
+            {
+                RunCommand(strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + strLine + ": " + e.Message);
+            }
+            PrintNewExceptions();
+        }
+
+        if (!UnityHost.HasQuit)
+        {
+            Application.Quit();
+            PrintNewExceptions();
+        }
+        Console.WriteLine("exceptions: " + UnityHost.ExceptionCount);
+        return 0;
+    }
+
+    static string ScenesFile()
+    {
+        string strFile = null;
+        foreach (string strPath in new[] { "host/scenes.txt", "scenes.txt", Path.Combine(AppContext.BaseDirectory, "scenes.txt") })
+        {
+            if (File.Exists(strPath))
+            {
+                strFile = strPath;
+                break;
+            }
+        }
+        if (strFile == null)
+            throw new FileNotFoundException("scenes.txt not found");
+
+        // TEMP merge: until the prefab sections are appended to scenes.txt, load both files as one.
+        string strPrefabs = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(strFile)), "scenes.prefabs.txt");
+        if (File.Exists(strPrefabs))
+        {
+            string strMerged = Path.Combine(Path.GetTempPath(), "host-scenes-" + Environment.ProcessId + ".txt");
+            File.WriteAllText(strMerged, File.ReadAllText(strFile) + "\n" + File.ReadAllText(strPrefabs));
+            strFile = strMerged;
+        }
+        return strFile;
+    }
+
+    static void RunCommand(string[] args)
+    {
+        switch (args[0])
+        {
+            case "tap":
+                GameObject touchObj = FindWithComponent(UnityHost.Roots, typeof(TouchAtt));
+                if (touchObj == null)
+                {
+                    Console.WriteLine("error: no object with TouchAtt");
+                    return;
+                }
+                UICamera.lastTouchPosition = new Vector2(Screen.width / 2f, Screen.height / 2f);
+                UICamera.touchCount = 1;
+                UnityHost.Send(touchObj, "OnPress", true);
+                UnityHost.Send(touchObj, "OnPress", false);
+                UnityHost.Frame();
+                UICamera.touchCount = 0;
+                break;
+            case "click":
+                GameObject clickObj = FindPath(args, args.Length);
+                if (clickObj == null)
+                    return;
+                UnityHost.Send(clickObj, "OnPress", true);
+                UnityHost.Send(clickObj, "OnPress", false);
+                UnityHost.Send(clickObj, "OnClick");
+                UnityHost.Frame();
+                break;
+            case "hold":
+                GameObject holdObj = args.Length < 3 ? null : FindPath(args, args.Length - 1);
+                if (holdObj == null)
+                {
+                    if (args.Length < 3)
+                        Console.WriteLine("error: usage: hold PATH SECONDS");
+                    return;
+                }
+                UnityHost.Send(holdObj, "OnPress", true);
+                UnityHost.Run(Seconds(args[args.Length - 1]));
+                if (holdObj != null)
+                {
+                    UnityHost.Send(holdObj, "OnPress", false);
+                    UnityHost.Send(holdObj, "OnClick");
+                }
+                UnityHost.Frame();
+                break;
+            case "wait":
+                if (args.Length != 2)
+                {
+                    Console.WriteLine("error: usage: wait SECONDS");
+                    return;
+                }
+                UnityHost.Run(Seconds(args[1]));
+                break;
+            case "key":
+                if (args.Length != 2 || args[1] != "escape")
+                {
+                    Console.WriteLine("error: usage: key escape");
+                    return;
+                }
+                UnityHost.PressKey(KeyCode.Escape);
+                UnityHost.Frame();
+                break;
+            case "show":
+                if (args.Length == 1)
+                {
+                    foreach (GameObject root in UnityHost.Roots)
+                        Show(root, 0);
+                }
+                else
+                {
+                    GameObject showObj = FindPath(args, args.Length);
+                    if (showObj != null)
+                        Show(showObj, 0);
+                }
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("error: unknown command: " + string.Join(" ", args));
+                break;
+        }
+    }
+
+    static float Seconds(string _strValue)
+    {
+        return float.Parse(_strValue, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The PATH of a command is its words 1 to _iEnd - 1 (a name may hold spaces, e.g. "UI Root").
+    /// </summary>
+    static GameObject FindPath(string[] args, int _iEnd)
+    {
+        if (_iEnd < 2)
+        {
+            Console.WriteLine("error: missing PATH");
+            return null;
+        }
+        string strPath = string.Join(" ", args, 1, _iEnd - 1);
+        GameObject obj = UnityHost.Find(strPath);
+        if (obj == null)
+            Console.WriteLine("error: no active object " + strPath);
+        return obj;
+    }
+
+    static GameObject FindWithComponent(IEnumerable<GameObject> _Objs, Type _tType)
+    {
+        foreach (GameObject obj in _Objs)
+        {
+            if (obj == null || !obj.activeSelf)
+                continue;
+            if (obj.GetComponent(_tType) != null)
+                return obj;
+            GameObject found = FindWithComponent(Children(obj), _tType);
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    static IEnumerable<GameObject> Children(GameObject _Obj)
+    {
+        Transform tr = _Obj.transform;
+        for (int i = 0; i < tr.childCount; i++)
+            yield return tr.GetChild(i).gameObject;
+    }
+
+    static void Show(GameObject _Obj, int _iDepth)
+    {
+        if (_Obj == null || !_Obj.activeSelf)
+            return;
+        string strLine = new string(' ', _iDepth * 2) + _Obj.name;
+        UILabel label = _Obj.GetComponent<UILabel>();
+        if (label != null)
+            strLine += "  text=\"" + label.text + "\"";
+        UISprite sprite = _Obj.GetComponent<UISprite>();
+        if (sprite != null)
+            strLine += "  sprite=" + sprite.spriteName;
+        Console.WriteLine(strLine);
+        foreach (GameObject child in Children(_Obj))
+            Show(child, _iDepth + 1);
+    }
+
+    static void PrintNewExceptions()
+    {
+        List<string> listExceptions = UnityHost.Exceptions;
+        for (; s_iShownExceptions < listExceptions.Count; s_iShownExceptions++)
+        {
+            // The stand-in has printed the whole trace already; one line each keeps them in view.
+            string strText = listExceptions[s_iShownExceptions];
+            int iEnd = strText.IndexOf('\n');
+            Console.WriteLine("exception: " + (iEnd < 0 ? strText : strText.Substring(0, iEnd).TrimEnd()));
+        }
+    }
+}
