@@ -1,13 +1,13 @@
 // The host example: plays Unity's part for the game's scripts. It builds the loading scene from
 // scenes.txt, steps frames of 1/30 s and takes commands from standard input, one a line:
-//   tap | click PATH | hold PATH SECONDS | wait SECONDS | key escape | show [PATH] | quit
+//   tap | click PATH | hold PATH SECONDS | type PATH TEXT | wait SECONDS | key escape | show [PATH] | quit
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     static int s_iShownExceptions = 0;
 
@@ -16,7 +16,8 @@ static class Program
         // The stand-in finds component types by name among the loaded assemblies.
         Type tGame = typeof(GameMgr);
 
-        UnityHost.LoadScenes(ScenesFile());
+        string strScenes = ScenesFile();
+        UnityHost.LoadScenes(strScenes);
         UnityHost.LoadScene(0);
         UnityHost.Frame();
         PrintNewExceptions();
@@ -27,15 +28,7 @@ static class Program
             strLine = strLine.Trim();
             if (strLine.Length == 0 || strLine.StartsWith("#"))
                 continue;
-            try
-            {
-                RunCommand(strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries));
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine("error: " + strLine + ": " + e.Message);
-            }
-            PrintNewExceptions();
+            Command(strLine);
         }
 
         if (!UnityHost.HasQuit)
@@ -47,7 +40,7 @@ static class Program
         return 0;
     }
 
-    static string ScenesFile()
+    public static string ScenesFile()
     {
         string strFile = null;
         foreach (string strPath in new[] { "host/scenes.txt", "scenes.txt", Path.Combine(AppContext.BaseDirectory, "scenes.txt") })
@@ -61,15 +54,24 @@ static class Program
         if (strFile == null)
             throw new FileNotFoundException("scenes.txt not found");
 
-        // TEMP merge: until the prefab sections are appended to scenes.txt, load both files as one.
-        string strPrefabs = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(strFile)), "scenes.prefabs.txt");
-        if (File.Exists(strPrefabs))
-        {
-            string strMerged = Path.Combine(Path.GetTempPath(), "host-scenes-" + Environment.ProcessId + ".txt");
-            File.WriteAllText(strMerged, File.ReadAllText(strFile) + "\n" + File.ReadAllText(strPrefabs));
-            strFile = strMerged;
-        }
         return strFile;
+    }
+
+    /// <summary>
+    /// Runs one command line as the host reads it from standard input (the tests drive the game
+    /// through it too).
+    /// </summary>
+    public static void Command(string strLine)
+    {
+        try
+        {
+            RunCommand(strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("error: " + strLine + ": " + e.Message);
+        }
+        PrintNewExceptions();
     }
 
     static void RunCommand(string[] args)
@@ -115,6 +117,16 @@ static class Program
                     UnityHost.Send(holdObj, "OnClick");
                 }
                 UnityHost.Frame();
+                break;
+            case "type":
+                // What a player types into an input field lands in its label's text.
+                GameObject typeObj = args.Length < 3 ? null : FindPath(args, args.Length - 1);
+                if (typeObj == null || typeObj.GetComponent<UILabel>() == null)
+                {
+                    Console.WriteLine("error: usage: type PATH TEXT, PATH a label");
+                    return;
+                }
+                typeObj.GetComponent<UILabel>().text = args[args.Length - 1];
                 break;
             case "wait":
                 if (args.Length != 2)
