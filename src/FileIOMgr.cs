@@ -679,6 +679,10 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
 
     public override void OnApplicationQuit()
     {
+        // A start whose data failed to load quits at once (GameMgr.Init) and must leave the slots
+        // and the server copy as they are, for the next start to restore from.
+        if (m_bInit == false)
+            return;
         PlayerPrefs.SetInt("LuckyBoxCnt", SingletonMonoBehaviour<GameMgr>.Instance.LuckyBoxCnt);
         SaveTimeData();
         SaveData();

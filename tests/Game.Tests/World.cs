@@ -78,6 +78,19 @@ public static class World
     }
 
     /// <summary>
+    /// The path of the _iIndex-th child of PATH, after giving it a name of its own (suffix "#i"),
+    /// so the host's commands reach one of several copies that share a name, such as the bars
+    /// "UpGradeBar_PlayerSkill(Clone)" under HeroGrid.
+    /// </summary>
+    public static string Child(string strPath, int iIndex)
+    {
+        GameObject child = Find(strPath).transform.GetChild(iIndex).gameObject;
+        if (!child.name.EndsWith("#" + iIndex))
+            child.name += "#" + iIndex;
+        return strPath + "/" + child.name;
+    }
+
+    /// <summary>
     /// The live, active objects that carry a T, anywhere in the scene.
     /// </summary>
     public static int CountActive<T>() where T : Component
