@@ -1,6 +1,7 @@
 // The host example: plays Unity's part for the game's scripts. It builds the loading scene from
 // scenes.txt, steps frames of 1/30 s and takes commands from standard input, one a line:
-//   tap | click PATH | hold PATH SECONDS | type PATH TEXT | wait SECONDS | key escape | show [PATH] | quit
+//   tap | click PATH | hold PATH SECONDS | type PATH TEXT | wait SECONDS | key escape | pause |
+//   show [PATH] | quit
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -158,6 +159,11 @@ public static class Program
                         Show(showObj, 0);
                 }
                 break;
+            case "pause":
+                // The phone leaves the game: every active object hears OnApplicationPause(true).
+                SendAll(UnityHost.Roots, "OnApplicationPause", true);
+                UnityHost.Frame();
+                break;
             case "quit":
                 Application.Quit();
                 break;
@@ -202,6 +208,15 @@ public static class Program
                 return found;
         }
         return null;
+    }
+
+    static void SendAll(IEnumerable<GameObject> _Objs, string _strMessage, object _Arg)
+    {
+        foreach (GameObject obj in _Objs)
+        {
+            UnityHost.Send(obj, _strMessage, _Arg);
+            SendAll(Children(obj), _strMessage, _Arg);
+        }
     }
 
     static IEnumerable<GameObject> Children(GameObject _Obj)

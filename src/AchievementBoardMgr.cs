@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AchievementBoardMgr : SingletonMonoBehaviour<AchievementBoardMgr>
 {
-    private static readonly int m_AchievementCnt = 10;
+    private static readonly int m_AchievementCnt = 14;
 
     /// <summary>
     /// The guard keeps repeated Init calls from observers from loading the file, and adding the
@@ -115,8 +115,6 @@ public class AchievementBoardMgr : SingletonMonoBehaviour<AchievementBoardMgr>
             m_iGetArtifactCnt = Reader.ReadInt32();
             m_iLuckyBoxCnt = Reader.ReadInt32();
 
-            // Only the first m_AchievementCnt entries are read. Entries past that start uncleared
-            // and get re-cleared from the restored counters or polled values.
             for (int i = 0; i < m_AchievementCnt; ++i)
             {
                 m_listAchievement[i].Index = Reader.ReadInt32();

@@ -4,6 +4,7 @@ using Xunit;
 public class CashShopTests : IClassFixture<GameServer>
 {
     const string Shop = "UpGradeMenuUI/Menu_CashShop/Controller";
+    const string Skill = "UI Root/PlayerSkills/PlayerSkill_0";
     readonly GameServer m_Server;
 
     public CashShopTests(GameServer server)
@@ -20,7 +21,7 @@ public class CashShopTests : IClassFixture<GameServer>
         World.Data.Diamond = 50;
         World.Data.SetSkillValue(1, 1, 150);
         World.Do("wait 0.1", "click PlayerSkill_0", "wait 3");
-        Assert.Equal("297", World.Label("PlayerSkill_0/CoolTime"));
+        Assert.Equal("297", World.Label(Skill + "/CoolTime"));
 
         World.Do("click UpGradeMenuUI/Menu_CashShop", "wait 0.1");
         Assert.Equal("골드를 " + World.Data.ConvertFormatString(StageGold * 220) + "만큼 구매", World.Label(Shop + "/BuyGoldBar/Name"));
@@ -30,8 +31,8 @@ public class CashShopTests : IClassFixture<GameServer>
 
         World.Do("click " + Shop + "/ResetCoolTime");
         Assert.Equal("0", World.Label("Diamond"));
-        Assert.Equal("", World.Label("PlayerSkill_0/CoolTime"));
-        Assert.Equal(0f, World.Find("PlayerSkill_0/SkillCover").GetComponent<UISprite>().fillAmount);
+        Assert.Equal("", World.Label(Skill + "/CoolTime"));
+        Assert.Equal(0f, World.Find(Skill + "/SkillCover").GetComponent<UISprite>().fillAmount);
 
         GoogleIAB.answerPaidForTest = true;
         World.Do("click " + Shop + "/Dia300", "wait 0.5");

@@ -41,14 +41,14 @@ public class RelicTests
         World.Start();
         World.Data.Artifact = 11;
         World.Do("click " + Menu, "wait 0.1");
-        Assert.Equal("1", World.Label("CombineButton/Cost"));
+        Assert.Equal("1", World.Label(Grid + "/CombineBar/CombineButton/Cost"));
 
         World.Do("click CombineButton");
         Assert.Equal(10, World.Data.Artifact);
-        Assert.Equal("4", World.Label("CombineButton/Cost"));
+        Assert.Equal("4", World.Label(Grid + "/CombineBar/CombineButton/Cost"));
         World.Do("click CombineButton");
         Assert.Equal(6, World.Data.Artifact);
-        Assert.Equal("7", World.Label("CombineButton/Cost"));
+        Assert.Equal("7", World.Label(Grid + "/CombineBar/CombineButton/Cost"));
 
         World.Do("click CombineButton", "wait 0.1");
         Assert.Equal(6, World.Data.Artifact);

@@ -15,11 +15,9 @@ public class SaveTests : IClassFixture<GameServer>
 
     static FileIOMgr FileIO { get { return SingletonMonoBehaviour<FileIOMgr>.Instance; } }
 
-    // What the phone sends when the player leaves the game for a while.
     static void Pause()
     {
-        UnityHost.Send(FileIO.gameObject, "OnApplicationPause", true);
-        World.Do("wait 0.1");
+        World.Do("pause");
     }
 
     static void WriteTime(string strFile, DateTime time)

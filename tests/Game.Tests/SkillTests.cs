@@ -27,7 +27,7 @@ public class SkillTests
         World.Start();
         World.Data.Gold = 1e16;
         World.Do("click Menu_Hero", "wait 0.1");
-        Assert.Null(World.Find("PlayerSkills/PlayerSkill_0"));
+        Assert.Null(World.Find("UI Root/PlayerSkills/PlayerSkill_0"));
         for (int i = 1; i <= 6; i++)
         {
             string strBar = World.Child(Grid, i);
@@ -47,7 +47,7 @@ public class SkillTests
         World.Do("wait 3");   // storm strike landed and its 2 s are over; the others last 15-20 s
         Assert.True(World.CountActive<Block>() < 10);
         Assert.False(Active(0));
-        Assert.Equal("296", World.Label("PlayerSkills/PlayerSkill_0/CoolTime"));
+        Assert.Equal("296", World.Label("UI Root/PlayerSkills/PlayerSkill_0/CoolTime"));
         World.Do("click PlayerSkills/PlayerSkill_0");
         Assert.False(Active(0));
         Assert.True(Active(1) && Active(2) && Active(3) && Active(4) && Active(5));
@@ -64,7 +64,7 @@ public class SkillTests
         if (bRelic)
             Field.Relic(15);
         Open(0, 150);
-        const string Skill = "PlayerSkills/PlayerSkill_0";
+        const string Skill = "UI Root/PlayerSkills/PlayerSkill_0";
 
         World.Do("click " + Skill, "wait 3.5");
         Assert.Equal(strLabel, World.Label(Skill + "/CoolTime"));
