@@ -189,10 +189,43 @@ public static class Program
             return null;
         }
         string strPath = string.Join(" ", args, 1, _iEnd - 1);
-        GameObject obj = UnityHost.Find(strPath);
+        GameObject obj = strPath.Contains("[") ? FindIndexed(strPath) : UnityHost.Find(strPath);
         if (obj == null)
             Console.WriteLine("error: no active object " + strPath);
         return obj;
+    }
+
+    /// <summary>
+    /// Rows of a list share one name: "Name[2]" in a path is the third active object of that name
+    /// there (counted from 0). The path starts at a root object.
+    /// </summary>
+    static GameObject FindIndexed(string _strPath)
+    {
+        GameObject found = null;
+        foreach (string strPart in _strPath.Split('/'))
+        {
+            string strName = strPart;
+            int iIndex = 0;
+            int iOpen = strPart.LastIndexOf('[');
+            if (iOpen > 0 && strPart.EndsWith("]"))
+            {
+                strName = strPart.Substring(0, iOpen);
+                iIndex = int.Parse(strPart.Substring(iOpen + 1, strPart.Length - iOpen - 2));
+            }
+            IEnumerable<GameObject> candidates = found == null ? UnityHost.Roots : Children(found);
+            found = null;
+            foreach (GameObject obj in candidates)
+            {
+                if (obj.activeSelf && obj.name == strName && iIndex-- == 0)
+                {
+                    found = obj;
+                    break;
+                }
+            }
+            if (found == null)
+                return null;
+        }
+        return found;
     }
 
     static GameObject FindWithComponent(IEnumerable<GameObject> _Objs, Type _tType)

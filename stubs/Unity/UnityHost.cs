@@ -33,9 +33,12 @@ namespace UnityEngine
         public static string DataFolder { get { return Application.persistentDataPath; } }
         public static IEnumerable<GameObject> Roots { get { return live.Where(g => g.transform.parentT is null).ToList(); } }
 
-        /// <summary>Drops every live object (no callbacks) and all engine state; parsed scenes stay.</summary>
+        /// <summary>Drops every live object and all engine state; parsed scenes stay. Only OnDisable runs, so
+        /// a behaviour unhooks itself from static events (billing) as when the player ends.</summary>
         public static void Reset()
         {
+            foreach (Component c in LiveComponents())
+                if (c is Behaviour b && b.awoken && b.m_enabled && !b.destroyed && b.go.activeInHierarchy) Call(c, "OnDisable");
             foreach (GameObject g in live) MarkDestroyed(g);
             live.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); keys.Clear(); prefabs.Clear();
             pendingLevel = null; HasQuit = false; ExceptionCount = 0; Exceptions.Clear();

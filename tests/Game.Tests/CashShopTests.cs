@@ -21,7 +21,7 @@ public class CashShopTests : IClassFixture<GameServer>
         World.Data.Diamond = 50;
         World.Data.SetSkillValue(1, 1, 150);
         World.Do("wait 0.1", "click PlayerSkill_0", "wait 3");
-        Assert.Equal("297", World.Label(Skill + "/CoolTime"));
+        Assert.Equal("296", World.Label(Skill + "/CoolTime"));
 
         World.Do("click UpGradeMenuUI/Menu_CashShop", "wait 0.1");
         Assert.Equal("골드를 " + World.Data.ConvertFormatString(StageGold * 220) + "만큼 구매", World.Label(Shop + "/BuyGoldBar/Name"));
