@@ -43,10 +43,10 @@ public class HeroLevelTests
     }
 
     // The x10 button shows the sum of the next ten levels' costs (121 from level 1) and buys as
-    // many of them as the gold held exceeds.
+    // many of them as the gold covers.
     [Theory]
     [InlineData(122, 11, 1, "AddButton_4")]
-    [InlineData(30, 5, 10, "AddButton_8")]   // 2 + 4 + 6 + 8
+    [InlineData(29, 5, 9, "AddButton_8")]   // 2 + 4 + 6 + 8
     [InlineData(1, 1, 1, "AddButton_8")]
     public void FastUpgradeBuysAsManyOfTheNextTenLevelsAsGoldCovers(double dGold, int iLevel, double dLeft, string strSprite)
     {

@@ -37,7 +37,7 @@ public class SkillTests
 
         for (int i = 0; i < 6; i++)
         {
-            World.Do("click PlayerSkills/PlayerSkill_" + i);
+            World.Do("click UI Root/PlayerSkills/PlayerSkill_" + i);
             Assert.True(Active(i));
         }
         World.Do("wait 0.5");
@@ -48,7 +48,7 @@ public class SkillTests
         Assert.True(World.CountActive<Block>() < 10);
         Assert.False(Active(0));
         Assert.Equal("296", World.Label("UI Root/PlayerSkills/PlayerSkill_0/CoolTime"));
-        World.Do("click PlayerSkills/PlayerSkill_0");
+        World.Do("click UI Root/PlayerSkills/PlayerSkill_0");
         Assert.False(Active(0));
         Assert.True(Active(1) && Active(2) && Active(3) && Active(4) && Active(5));
         World.AssertClean();
@@ -92,7 +92,7 @@ public class SkillTests
             Field.Relic(13);
         Open(0, 150);
 
-        World.Do("click PlayerSkills/PlayerSkill_0", "tap");
+        World.Do("click UI Root/PlayerSkills/PlayerSkill_0", "tap");
         Assert.Equal("20", World.Label("HP"));
         Assert.Empty(Field.Fonts());
 
@@ -115,7 +115,7 @@ public class SkillTests
             Field.Relic(11);
         Open(1, 10);
 
-        World.Do("click PlayerSkills/PlayerSkill_1", "wait 1");
+        World.Do("click UI Root/PlayerSkills/PlayerSkill_1", "wait 1");
         Assert.True(World.Data.BP > 0);
         Assert.NotNull(World.Find("FlySword(Clone)"));
         World.Do("wait " + (iSeconds - 1.5));
@@ -139,7 +139,7 @@ public class SkillTests
         Open(3, 150);
         Savant savant = World.Data.GetSavantContainer()[0];
 
-        World.Do("click PlayerSkills/PlayerSkill_3");
+        World.Do("click UI Root/PlayerSkills/PlayerSkill_3");
         Assert.Equal(1 / dFactor, savant.AttackDelay, 5);
         World.Do("wait 15.5");
         Assert.Equal(1f, savant.AttackDelay);
@@ -156,7 +156,7 @@ public class SkillTests
         Field.Option(DataMgr.OPTION_TYPE.CARITICAL_PROBABILITY, -10);
         Open(iSkill, dValue);
 
-        World.Do("click PlayerSkills/PlayerSkill_" + iSkill, "tap");
+        World.Do("click UI Root/PlayerSkills/PlayerSkill_" + iSkill, "tap");
         Assert.Equal(strDamage, Field.Fonts().Single());
         Assert.Equal(iHP.ToString(), World.Label("HP"));
         Assert.InRange(World.CountActive<Coin>(), iCoins, iCoins * 2);
