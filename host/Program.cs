@@ -189,10 +189,18 @@ public static class Program
             return null;
         }
         string strPath = string.Join(" ", args, 1, _iEnd - 1);
-        GameObject obj = strPath.Contains("[") ? FindIndexed(strPath) : UnityHost.Find(strPath);
+        GameObject obj = Find(strPath);
         if (obj == null)
             Console.WriteLine("error: no active object " + strPath);
         return obj;
+    }
+
+    /// <summary>
+    /// The active object at a command's PATH.
+    /// </summary>
+    public static GameObject Find(string strPath)
+    {
+        return strPath.Contains("[") ? FindIndexed(strPath) : UnityHost.Find(strPath);
     }
 
     /// <summary>

@@ -4,17 +4,18 @@ using Xunit;
 public class AchievementTests
 {
     const string Grid = "UpGradeMenuUI/Menu_Achievement/Controller/AchievementGrid";
+    const string Bar = Grid + "/AchievementBar(Clone)";
 
     static AchievementBoardMgr Board { get { return SingletonMonoBehaviour<AchievementBoardMgr>.Instance; } }
 
     static string State(int iIndex)
     {
-        return Hand.Cell(Grid, iIndex).FindChild("RewardButton/StateLabel").GetComponent<UILabel>().text;
+        return World.Label(Bar + "[" + iIndex + "]/RewardButton/StateLabel");
     }
 
     static void Claim(int iIndex)
     {
-        Hand.Click(Hand.Cell(Grid, iIndex).FindChild("RewardButton").gameObject);
+        World.Do("click " + Bar + "[" + iIndex + "]/RewardButton");
     }
 
     static void OwnRelics(int iCount)
@@ -36,7 +37,7 @@ public class AchievementTests
         World.Do("click UpGradeMenuUI/Menu_Achievement", "wait 0.1");
         Assert.Null(World.Find("NewLabel(Clone)"));
         Assert.Equal(14, World.Find(Grid).transform.childCount);
-        Assert.Equal("풋내기 모험가", Hand.Cell(Grid, 4).FindChild("Name").GetComponent<UILabel>().text);
+        Assert.Equal("풋내기 모험가", World.Label(Bar + "[4]/Name"));
         Assert.Equal("진행중", State(0));
         Assert.Equal("보상 획득", State(4));
         Assert.Equal("보상 획득", State(11));

@@ -40,7 +40,7 @@ public class DigTests
 
         World.Do("tap");
 
-        DamageFont font = Field.Active<DamageFont>().Single();
+        DamageFont font = World.Active<DamageFont>().Single();
         Assert.Equal(strDamage, font.GetComponent<UILabel>().text);
         Assert.Equal(fScale, font.transform.localScale.x);
         Assert.Equal(iHP.ToString(), World.Label("HP"));
@@ -92,29 +92,12 @@ public class DigTests
 /// </summary>
 static class Field
 {
-    public static List<T> Active<T>() where T : Component
-    {
-        List<T> list = new List<T>();
-        Stack<Transform> stack = new Stack<Transform>(UnityHost.Roots.Select(go => go.transform));
-        while (stack.Count > 0)
-        {
-            Transform tr = stack.Pop();
-            if (!tr.gameObject.activeSelf)
-                continue;
-            if (tr.GetComponent<T>() != null)
-                list.Add(tr.GetComponent<T>());
-            for (int i = 0; i < tr.childCount; i++)
-                stack.Push(tr.GetChild(i));
-        }
-        return list;
-    }
-
     /// <summary>
     /// The texts of the damage numbers on screen.
     /// </summary>
     public static List<string> Fonts()
     {
-        return Active<DamageFont>().Select(f => f.GetComponent<UILabel>().text).ToList();
+        return World.Active<DamageFont>().Select(f => f.GetComponent<UILabel>().text).ToList();
     }
 
     /// <summary>

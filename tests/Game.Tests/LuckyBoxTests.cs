@@ -23,7 +23,7 @@ public class LuckyBoxTests
         World.Do("click LuckyBox(Clone)");
         Assert.Null(World.Find("LuckyBox(Clone)/Box"));
         Assert.NotNull(World.Find("LuckyBoxItem(Clone)"));
-        Hand.WaitUntil(() => World.Data.Diamond == 1 || World.Find("SkillTimer(Clone)") != null, 10);
+        World.WaitUntil(() => World.Data.Diamond == 1 || World.Find("SkillTimer(Clone)") != null, 10);
         Assert.Equal(World.Find("SkillTimer(Clone)") != null, World.Find("SkillControll(Clone)") != null);
         Assert.Null(World.Find(AdPopup));
         World.AssertClean();
@@ -44,7 +44,7 @@ public class LuckyBoxTests
         GameObject item = Object.Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("LuckyBoxItem")) as GameObject;
         item.GetComponent<LuckyBoxItem>().Index = iItem;
         item.GetComponent<LuckyBoxItem>().Position = new Vector3(0, 200, 0);
-        Hand.WaitUntil(() => item.GetComponent<UISprite>().spriteName == "LuckyBox_Open", 5);
+        World.WaitUntil(() => item.GetComponent<UISprite>().spriteName == "LuckyBox_Open", 5);
         World.Do("wait 0.1");
 
         Assert.Equal(iItem >= 6, World.Find(AdPopup) != null);

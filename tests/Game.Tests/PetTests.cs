@@ -23,14 +23,14 @@ public class PetTests
         UnityHost.Send(cat.gameObject, "SkillEnable");
         World.Do("wait 0.1");
         Assert.NotNull(World.Find("TitanGoldChest(Clone)"));
-        Hand.WaitUntil(() => World.Data.Gold > 0 || World.Data.Diamond > 0, 10);
+        World.WaitUntil(() => World.Data.Gold > 0 || World.Data.Diamond > 0, 10);
         Assert.Null(World.Find("TitanGoldChest(Clone)"));
 
         // A savant's DPS of 100 makes the totem's 4 % of it worth 4 tap damage.
         World.Data.SavantUpGrade(0, 1, 100, 0);
         TitanBase totem = Equip(1);
         double dBefore = SingletonMonoBehaviour<GameMgr>.Instance.CombinePlayerAtt();
-        float fWaited = Hand.WaitUntil(() => totem.SKILL_ACTIVE, 181);
+        float fWaited = World.WaitUntil(() => totem.SKILL_ACTIVE, 181);
         Assert.InRange(fWaited, 119, 180);
         Assert.NotNull(World.Find("SkillTimer(Clone)"));
         Assert.Equal(dBefore + 4, SingletonMonoBehaviour<GameMgr>.Instance.CombinePlayerAtt(), 6);

@@ -19,8 +19,7 @@ public class ReincarnationTests
         World.Data.PlayerLevel = 600;
         World.Do("click UpGradeMenuUI/Menu_Hero", "wait 0.1");
 
-        Hand.Click(Hand.Cell("HeroGrid", 7).FindChild("UpGradeButton").gameObject);
-        World.Do("wait 0.1");
+        World.Do("click UpGradeMenuUI/Menu_Hero/Controller/HeroGrid/UpGradeBar_PlayerSkill(Clone)[7]/UpGradeButton", "wait 0.1");
         Assert.Equal("3", World.Label(Popup + "/HeroLevel_Value"));
         Assert.Equal("18", World.Label(Popup + "/StageClear_Value"));
         Assert.Equal("0", World.Label(Popup + "/SavantLevel_Value"));
@@ -28,7 +27,7 @@ public class ReincarnationTests
 
         World.Do("click " + Popup + "/OK_Button", "wait 3.5");
         Assert.Equal(10, World.CountActive<ArtifactObj>());
-        Hand.WaitUntil(() => World.CountActive<ArtifactObj>() == 0, 5);
+        World.WaitUntil(() => World.CountActive<ArtifactObj>() == 0, 5);
         Assert.Equal(21, World.Data.Artifact);
         Assert.Equal("1", World.Label("Stage"));
         Assert.Equal("0", World.Label("Gold"));

@@ -95,36 +95,3 @@ public class RelicTests
         World.AssertClean();
     }
 }
-
-/// <summary>
-/// The player's hand on objects that share a name (the cells of a grid), and waiting for what the
-/// game does on its own.
-/// </summary>
-static class Hand
-{
-    public static void Click(GameObject obj)
-    {
-        Assert.NotNull(obj);
-        UnityHost.Send(obj, "OnPress", true);
-        UnityHost.Send(obj, "OnPress", false);
-        UnityHost.Send(obj, "OnClick");
-        UnityHost.Frame();
-    }
-
-    public static Transform Cell(string strGrid, int iIndex)
-    {
-        return World.Find(strGrid).transform.GetChild(iIndex);
-    }
-
-    /// <summary>
-    /// Frames until done() holds (asserted), at most the given seconds; returns the seconds waited.
-    /// </summary>
-    public static float WaitUntil(Func<bool> done, float fSeconds)
-    {
-        int iFrame = 0;
-        for (; iFrame < fSeconds * 30 && !done(); iFrame++)
-            UnityHost.Frame();
-        Assert.True(done(), "not within " + fSeconds + " s");
-        return iFrame / 30f;
-    }
-}

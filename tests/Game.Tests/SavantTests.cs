@@ -25,8 +25,8 @@ public class SavantTests
         Assert.Equal(1, World.CountActive<Savant>());
         Assert.NotNull(World.Find("UI Root/SavantBridge/Savant(Clone)"));
         World.Do("wait 0.1");
-        Assert.Equal("명동성당 신보살", World.Label(World.Child(Grid, 1) + "/Name"));
-        Assert.Equal("250", World.Label(World.Child(Grid, 1) + "/UpGradeButton/Cost"));
+        Assert.Equal("명동성당 신보살", World.Label(Bar + "[1]/Name"));
+        Assert.Equal("250", World.Label(Bar + "[1]/UpGradeButton/Cost"));
 
         World.Do("wait 2");   // no tap: the savant hits
         Assert.True(World.Data.BP > 0);

@@ -30,7 +30,7 @@ public class SkillTests
         Assert.Null(World.Find("UI Root/PlayerSkills/PlayerSkill_0"));
         for (int i = 1; i <= 6; i++)
         {
-            string strBar = World.Child(Grid, i);
+            string strBar = Grid + "/UpGradeBar_PlayerSkill(Clone)[" + i + "]";
             World.Do("click " + strBar + "/UpGradeButton");
             Assert.Equal("1", World.Label(strBar + "/LevelValue"));
         }

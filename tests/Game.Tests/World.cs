@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -68,48 +70,50 @@ public static class World
 
     public static GameObject Find(string strPath)
     {
-        return UnityHost.Find(strPath);
+        return Program.Find(strPath);
     }
 
     public static string Label(string strPath)
     {
-        GameObject obj = UnityHost.Find(strPath);
+        GameObject obj = Find(strPath);
         return obj == null || obj.GetComponent<UILabel>() == null ? null : obj.GetComponent<UILabel>().text;
-    }
-
-    /// <summary>
-    /// The path of the _iIndex-th child of PATH, after giving it a name of its own (suffix "#i"),
-    /// so the host's commands reach one of several copies that share a name, such as the bars
-    /// "UpGradeBar_PlayerSkill(Clone)" under HeroGrid.
-    /// </summary>
-    public static string Child(string strPath, int iIndex)
-    {
-        GameObject child = Find(strPath).transform.GetChild(iIndex).gameObject;
-        if (!child.name.EndsWith("#" + iIndex))
-            child.name += "#" + iIndex;
-        return strPath + "/" + child.name;
     }
 
     /// <summary>
     /// The live, active objects that carry a T, anywhere in the scene.
     /// </summary>
-    public static int CountActive<T>() where T : Component
+    public static List<T> Active<T>() where T : Component
     {
-        int iCount = 0;
-        System.Collections.Generic.Stack<Transform> stack = new System.Collections.Generic.Stack<Transform>();
-        foreach (GameObject root in UnityHost.Roots)
-            stack.Push(root.transform);
+        List<T> list = new List<T>();
+        Stack<Transform> stack = new Stack<Transform>(UnityHost.Roots.Select(go => go.transform));
         while (stack.Count > 0)
         {
             Transform tr = stack.Pop();
             if (!tr.gameObject.activeSelf)
                 continue;
             if (tr.GetComponent<T>() != null)
-                iCount++;
+                list.Add(tr.GetComponent<T>());
             for (int i = 0; i < tr.childCount; i++)
                 stack.Push(tr.GetChild(i));
         }
-        return iCount;
+        return list;
+    }
+
+    public static int CountActive<T>() where T : Component
+    {
+        return Active<T>().Count;
+    }
+
+    /// <summary>
+    /// Frames until done() holds (asserted), at most the given seconds; returns the seconds waited.
+    /// </summary>
+    public static float WaitUntil(Func<bool> done, float fSeconds)
+    {
+        int iFrame = 0;
+        for (; iFrame < fSeconds * 30 && !done(); iFrame++)
+            UnityHost.Frame();
+        Assert.True(done(), "not within " + fSeconds + " s");
+        return iFrame / 30f;
     }
 
     /// <summary>
@@ -161,7 +165,7 @@ public sealed class GameServer : IDisposable
     /// <summary>
     /// The requests the server answered, one line each.
     /// </summary>
-    public readonly System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
+    public readonly List<string> Log = new List<string>();
 
     public bool Answered(string strRequest)
     {
