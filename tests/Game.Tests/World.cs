@@ -55,9 +55,17 @@ public static class World
         Start(DataDir, s_strServer);
     }
 
+    // Every data folder of a run lies under one folder, removed when the run ends.
+    static readonly string s_strRunDir = Path.Combine(Path.GetTempPath(), "game-test-" + Environment.ProcessId);
+
+    static World()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(s_strRunDir, true);
+    }
+
     public static string NewDataDir()
     {
-        string strDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")) + "/";
+        string strDir = Path.Combine(s_strRunDir, Guid.NewGuid().ToString("N")) + "/";
         Directory.CreateDirectory(strDir);
         return strDir;
     }
