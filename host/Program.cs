@@ -112,11 +112,8 @@ public static class Program
                 }
                 UnityHost.Send(holdObj, "OnPress", true);
                 UnityHost.Run(Seconds(args[args.Length - 1]));
-                if (holdObj != null)
-                {
-                    UnityHost.Send(holdObj, "OnPress", false);
-                    UnityHost.Send(holdObj, "OnClick");
-                }
+                UnityHost.Send(holdObj, "OnPress", false);
+                UnityHost.Send(holdObj, "OnClick");
                 UnityHost.Frame();
                 break;
             case "type":

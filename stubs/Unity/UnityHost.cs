@@ -37,8 +37,7 @@ namespace UnityEngine
         /// a behaviour unhooks itself from static events (billing) as when the player ends.</summary>
         public static void Reset()
         {
-            foreach (Component c in LiveComponents())
-                if (c is Behaviour b && b.awoken && b.m_enabled && !b.destroyed && b.go.activeInHierarchy) Call(c, "OnDisable");
+            foreach (GameObject g in Roots) if (g.activeSelf) Deactivated(g);
             foreach (GameObject g in live) MarkDestroyed(g);
             live.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); keys.Clear(); prefabs.Clear();
             pendingLevel = null; HasQuit = false; ExceptionCount = 0; Exceptions.Clear();
