@@ -48,7 +48,7 @@ public class ShopItemEquipButton : CallPopup
         // holds; only diamond items go through a purchase.
         if(m_bBuyItem == false)
         {
-            if (m_tItemInfo.m_eCostType == COST_TYPE.COST_FREE
+            if (m_tItemInfo.m_eCostType == COST_TYPE.COST_NONE
                 || (m_tItemInfo.m_eCostType == COST_TYPE.COST_REINCARNATION && SingletonMonoBehaviour<AchievementBoardMgr>.Instance.GetReincarnationCnt() >= m_tItemInfo.m_iPrice)
                 || (m_tItemInfo.m_eCostType == COST_TYPE.COST_GRADE && SingletonMonoBehaviour<DataMgr>.Instance.Grade >= m_tItemInfo.m_iPrice))
             {

@@ -55,6 +55,13 @@ public class ShopTests
         World.Do("click ShopMenuOpen", "wait 0.1");
         Assert.Equal("장착중", ItemLabel(Costumes, 3));
         Assert.Equal("드라큘라", World.Label(Shop + "/Shop_Costume/Controller/CostumeView/Name"));
+
+        // The starting outfit is owned from the start and can be worn again.
+        Click(EquipButton(Costumes, 0));
+        Assert.Equal("Player_0", Sprite("PlayerChar"));
+        World.Do("click " + Shop + "/Close", "wait 0.1");
+        World.Restart();
+        Assert.Equal("Player_0", Sprite("PlayerChar"));
         World.AssertClean();
     }
 
@@ -79,6 +86,9 @@ public class ShopTests
         Click(EquipButton("Shop_Titan/Controller/TitanGrid", 1));
         World.Do("wait 0.1");
         Assert.NotNull(World.Find("UI Root/Titan/TitanObj"));
+        Click(EquipButton("Shop_Titan/Controller/TitanGrid", 0));
+        World.Do("wait 0.1");
+        Assert.Null(World.Find("UI Root/Titan/TitanObj"));
         World.AssertClean();
     }
 
