@@ -105,13 +105,14 @@ public class ArtifactCombine : MonoBehaviour
         {
             return;
         }
-        // The currency is taken before CombineArtifact, so it is not refunded when that returns
-        // null.
+        // The currency is taken before CombineArtifact and given back when that returns null
+        // (every artifact is owned).
         SingletonMonoBehaviour<DataMgr>.Instance.Artifact = iActiveArtifact - iCost;
 
         GameObject pArtifactObj = SingletonMonoBehaviour<ArtifactMgr>.Instance.CombineArtifact();
         if (pArtifactObj == null)
         {
+            SingletonMonoBehaviour<DataMgr>.Instance.Artifact = iActiveArtifact;
             return;
         }
         pArtifactObj.transform.parent = pParentGrid.transform;

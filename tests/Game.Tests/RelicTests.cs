@@ -57,6 +57,24 @@ public class RelicTests
         World.AssertClean();
     }
 
+    // With all 20 relics owned, combining takes no points.
+    [Fact]
+    public void CombineWithEveryRelicOwnedKeepsThePoints()
+    {
+        World.Start();
+        World.Data.Artifact = 2000000000;
+        World.Do("click " + Menu, "wait 0.1");
+        for (int i = 0; i < 20; i++)
+            World.Do("click CombineButton");
+        Assert.Equal(20, World.Data.GetArtifactCount());
+        int iLeft = World.Data.Artifact;
+
+        World.Do("click CombineButton", "wait 0.1");
+        Assert.Equal(iLeft, World.Data.Artifact);
+        Assert.Equal(20, World.Data.GetArtifactCount());
+        World.AssertClean();
+    }
+
     // The price starts at the tier and is multiplied by 2.2 (cut to int) per level, the same after
     // a restart; at the top level the bar shows MAX and takes nothing.
     [Fact]
