@@ -46,14 +46,16 @@ public class RewardGold : MonoBehaviour
             string Url = @"http://www.naver.com";
             HttpWebRequest wReqFirst = (HttpWebRequest)WebRequest.Create(Url);
             yield return wReqFirst;  
-            if (!wReqFirst.HaveResponse)
+            HttpWebResponse wRespFirst = null;
+            try { wRespFirst = (HttpWebResponse)wReqFirst.GetResponse(); } catch (WebException) { }
+            if (wRespFirst == null)
             {
                 Now = System.DateTime.Now;
                 yield break;
             }
-            HttpWebResponse wRespFirst = (HttpWebResponse)wReqFirst.GetResponse();
             yield return wReqFirst;
             Now = Convert.ToDateTime(wRespFirst.Headers["Date"].ToString());
+            wRespFirst.Close();
             m_bInit = true;
         }
         else
@@ -62,10 +64,10 @@ public class RewardGold : MonoBehaviour
         }
         if(m_bInit)
         {
-            // Each date field is compared on its own and weighted as if months were 30 days; for
+            // Each date field is compared on its own, months by their real length in days; for
             // example 1 day and 30 minutes later gives 1440 + 30 = 1470.
             int iYear = (Now.Year - PlayerPrefs.GetInt("Year")) * g_iRewardYear;
-            int iMonth = (Now.Month - PlayerPrefs.GetInt("Month")) * g_iRewardMonth;
+            int iMonth = (new DateTime(Now.Year, Now.Month, 1) - new DateTime(Now.Year, PlayerPrefs.GetInt("Month"), 1)).Days * g_iRewardDay;
             int iDay = (Now.Day - PlayerPrefs.GetInt("day")) * g_iRewardDay;
             int iHour = (Now.Hour - PlayerPrefs.GetInt("Hour")) * g_iRewardHour;
             int iMinute = Now.Minute - PlayerPrefs.GetInt("Minute");
@@ -106,14 +108,16 @@ public class RewardGold : MonoBehaviour
                     string Url = @"http://www.naver.com";
                     HttpWebRequest wReqFirst = (HttpWebRequest)WebRequest.Create(Url);
                     yield return wReqFirst;
-                    if (!wReqFirst.HaveResponse)
+                    HttpWebResponse wRespFirst = null;
+                    try { wRespFirst = (HttpWebResponse)wReqFirst.GetResponse(); } catch (WebException) { }
+                    if (wRespFirst == null)
                     {
                         CreateErrorPopUp();
                         yield break;
                     }
-                    HttpWebResponse wRespFirst = (HttpWebResponse)wReqFirst.GetResponse();
                     yield return wRespFirst;
                     Now = Convert.ToDateTime(wRespFirst.Headers["Date"].ToString());
+                    wRespFirst.Close();
                 }
                 else
                 {
@@ -124,7 +128,7 @@ public class RewardGold : MonoBehaviour
         }
 
         int iYear = (Now.Year - PlayerPrefs.GetInt("Year")) * g_iRewardYear;
-        int iMonth = (Now.Month - PlayerPrefs.GetInt("Month")) * g_iRewardMonth;
+        int iMonth = (new DateTime(Now.Year, Now.Month, 1) - new DateTime(Now.Year, PlayerPrefs.GetInt("Month"), 1)).Days * g_iRewardDay;
         int iDay = (Now.Day - PlayerPrefs.GetInt("day")) * g_iRewardDay;
         int iHour = (Now.Hour - PlayerPrefs.GetInt("Hour")) * g_iRewardHour;
         int iMinute = Now.Minute - PlayerPrefs.GetInt("Minute");

@@ -1,10 +1,22 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-public class OfflineGoldTests
+public class OfflineGoldTests : IClassFixture<GameServer>
 {
+    readonly GameServer m_Server;
+
+    public OfflineGoldTests(GameServer server)
+    {
+        m_Server = server;
+    }
+
     /// <summary>
     /// Plays once, quits, then sets the saved time RewardGold reads to that many minutes before now
     /// (field by field, as RewardGold counts) and starts again.
@@ -65,6 +77,68 @@ public class OfflineGoldTests
         World.Do("click BonusGold", "wait 0.1");
         Assert.NotNull(World.Find("UI Root/PopupWindow/InternetConnectPopup(Clone)"));
         Assert.Equal(0, World.Data.Gold);
+        World.AssertClean();
+    }
+
+    /// <summary>
+    /// The web site RewardGold asks for the time, on this machine through WebRequest's proxy
+    /// setting: it answers one request with that time in its Date header, then stops.
+    /// </summary>
+    static TcpListener TimeSite(DateTime tNow, int iPort)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, iPort);
+        listener.Start();
+        Task.Run(() =>
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                StreamReader reader = new StreamReader(client.GetStream());
+                while (reader.ReadLine().Length > 0) { }
+                byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + tNow.ToUniversalTime().ToString("r") + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                client.GetStream().Write(answer, 0, answer.Length);
+            }
+            listener.Stop();
+        });
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        return listener;
+    }
+
+    // A device flagged for a clock set back counts by the web site's time: fetched at the start,
+    // or at the click when the site did not answer then. Saved late on the 31st, back 20 minutes
+    // later on the 1st is 20 minutes.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void FlaggedDeviceOnlineCountsByTheSiteTimeAcrossAMonthEnd(bool bSiteUpAtStart)
+    {
+        World.Start(null, m_Server.Url);
+        World.Do("quit");
+        PlayerPrefs.SetInt("TimeHack", 1);
+        PlayerPrefs.SetInt("Year", 2026);
+        PlayerPrefs.SetInt("Month", 10);
+        PlayerPrefs.SetInt("day", 31);
+        PlayerPrefs.SetInt("Hour", 23);
+        PlayerPrefs.SetInt("Minute", 50);
+        DateTime tSite = new DateTime(2026, 11, 1, 0, 10, 0, DateTimeKind.Local);
+        IWebProxy proxy = WebRequest.DefaultWebProxy;
+        TcpListener site = TimeSite(tSite, 0);
+        try
+        {
+            if (!bSiteUpAtStart)
+                site.Stop();
+            World.Start(World.DataDir, m_Server.Url);
+            site.Stop();
+            if (!bSiteUpAtStart)
+                TimeSite(tSite, ((IPEndPoint)site.LocalEndpoint).Port);
+            Assert.NotNull(World.Find("BonusGold"));
+            World.Do("click BonusGold", "wait 3");
+        }
+        finally
+        {
+            WebRequest.DefaultWebProxy = proxy;
+        }
+        Assert.Null(World.Find("UI Root/PopupWindow/InternetConnectPopup(Clone)"));
+        Assert.Equal(Math.Ceiling(StageGold * 20 * 0.25 / 10), World.Data.Gold, 6);
         World.AssertClean();
     }
 }
