@@ -64,6 +64,22 @@ public class SavantTests
         Assert.Equal(dLeft, World.Data.Gold);
     }
 
+    // Savant 0's seventh skill, at level 800, is savants +200 % as every savant's last one: savants
+    // 100 + 100 + 1000 + 200 %, all damage 5 + 15 %.
+    [Fact]
+    public void SavantZeroAtLevel800HasAllSevenSkills()
+    {
+        World.Start();
+        World.Data.Gold = 1e40;
+        Hire();
+        for (int i = 0; i < 8; i++)
+            World.Do("hold " + Bar + "/UpGradeButton 1", "click " + Bar + "/ButtonBridge/AddButton_1");
+        Assert.Equal("801", World.Label(Bar + "/LevelValue"));
+        Assert.Equal(1400, World.Data.GetOptionValue(DataMgr.OPTION_TYPE.SAVANT_DPS));
+        Assert.Equal(20, World.Data.GetOptionValue(DataMgr.OPTION_TYPE.ALLDAMAGE_INCREASE));
+        World.AssertClean();
+    }
+
     [Fact]
     public void HiredSavantStandsAgainAfterARestartWithTheNextBarOpen()
     {
