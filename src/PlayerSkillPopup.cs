@@ -25,10 +25,11 @@ public class PlayerSkillPopup : MonoBehaviour {
         {
             // Skill slots are zero-based, so the popup index is shifted down by one.
             PlayerSkill tSkillData = SingletonMonoBehaviour<DataMgr>.Instance.GetPlayerSkill(m_iIndex - 1);
-            // With no skill data for this slot the popup removes itself before any label is
-            // touched.
+            // With no skill data for this slot the popup removes itself, and clears the flag set
+            // in Awake, before any label is touched.
             if (null == tSkillData)
             {
+                SingletonMonoBehaviour<GameMgr>.Instance.PopUpOn = false;
                 Destroy(gameObject);
                 return;
             }

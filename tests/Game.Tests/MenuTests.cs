@@ -28,6 +28,20 @@ public class MenuTests
         World.AssertClean();
     }
 
+    // Hero bar 7 (rebirth) has no skill: its portrait's popup closes at once and takes its popup
+    // flag along, so Escape still opens the quit window.
+    [Fact]
+    public void PortraitOfTheRebirthBarLeavesNoPopupOpen()
+    {
+        World.Start();
+        World.Do("click UpGradeMenuUI/Menu_Hero", "wait 0.1",
+            "click UpGradeMenuUI/Menu_Hero/Controller/HeroGrid/UpGradeBar_PlayerSkill(Clone)[7]/Portrait", "wait 0.1");
+        Assert.Null(World.Find("UI Root/PopupWindow/PlayerSkillPopup(Clone)"));
+        World.Do("key escape");
+        Assert.NotNull(World.Find("EndGame/PopUP"));
+        World.AssertClean();
+    }
+
     [Fact]
     public void LoadingScreenShowsTheNextTipAtEachStart()
     {
