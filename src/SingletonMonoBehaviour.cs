@@ -35,11 +35,12 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Compon
     }
 	
 	/// <summary>
-	/// Only the first instance runs Init; a later duplicate destroys its whole GameObject.
+	/// Only the first instance runs Init, also when Instance found it before its Awake; a later
+	/// duplicate destroys its whole GameObject.
 	/// </summary>
 	public virtual void Awake()
 	{
-		if (instance == null)
+		if (instance == null || instance == this)
         {
 			instance = this as T;
 			Init();
