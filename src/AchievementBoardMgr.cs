@@ -104,7 +104,7 @@ public class AchievementBoardMgr : SingletonMonoBehaviour<AchievementBoardMgr>
         string FilePath = Application.persistentDataPath + "AchievemectInfo" ;
         if (System.IO.File.Exists(FilePath) == true)
         {
-            System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            using System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             System.IO.BinaryReader Reader = new System.IO.BinaryReader(fs);
 
             // The read order must match SaveAchievementFile exactly: five Int32 counters, then for

@@ -17,7 +17,8 @@ public class Block : MonoBehaviour
         set
         {
             bMove = value;
-            SetTWeenPos();
+            if (bMove)
+                SetTWeenPos();
         }
     }
 

@@ -52,6 +52,7 @@ public class CouponCheck : MonoBehaviour {
         if (_CouponWWW.error != null)
         {
             Debug.Log(_CouponWWW.error);
+            _CouponWWW.Dispose();
             yield break;
         }
 

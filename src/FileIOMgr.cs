@@ -61,7 +61,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             LoadData();
         }
 
-        if (PlayerPrefs.GetString("DataVersion") == m_strVersionKey)
+        if (PlayerPrefs.GetString("DataVersion") != m_strVersionKey)
         {
             PlayerPrefs.SetString("DataVersion", m_strVersionKey);
         }
@@ -81,7 +81,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
 
             if (File.Exists(FilePath))
             {
-                FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+                using FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
 
                 double year = (double)reader.ReadInt32() * TimeScailValue.g_iYear;
@@ -246,7 +246,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
         {
             string FilePath = Application.persistentDataPath + "ServerData";
             
-            FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+            using FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
             BinaryReader reader = new BinaryReader(fs);
 
             
@@ -569,7 +569,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             return;
         }
 
-        FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+        using FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
         BinaryReader reader = new BinaryReader(fs);
 
         SingletonMonoBehaviour<DataMgr>.Instance.PlayerAtt = reader.ReadDouble();
@@ -612,7 +612,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             return;
         }
 
-        FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+        using FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
         BinaryReader reader = new BinaryReader(fs);
 
         int iCount = reader.ReadInt32();
@@ -642,7 +642,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             return;
         }
 
-        FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+        using FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
         BinaryReader reader = new BinaryReader(fs);
 
         SingletonMonoBehaviour<DataMgr>.Instance.Diamond = reader.ReadInt32();

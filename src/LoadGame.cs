@@ -119,7 +119,7 @@ public class LoadGame : MonoBehaviour {
             //load Time
             if (File.Exists(strPath))
             {
-                FileStream TestFile = new FileStream(strPath, FileMode.Open, FileAccess.Read);
+                using FileStream TestFile = new FileStream(strPath, FileMode.Open, FileAccess.Read);
                 BinaryReader Reader = new BinaryReader(TestFile);
 
                 float fFileYear     = ((float)Reader.ReadInt32()) * TimeScailValue.g_iYear;

@@ -27,6 +27,6 @@ public class ScailAnimation : MonoBehaviour
             return;
         }
 
-        transform.localScale = new Vector3(1.2f - m_fTime * 2f, 1.1f - m_fTime * 2f, 1f);
+        transform.localScale = new Vector3(1.2f - m_fTime * 2f, 1.1f - m_fTime * 1f, 1f);
     }
 }

@@ -46,6 +46,9 @@ public class ShopEquipItemView : MonoBehaviour
         }
         else
         {
+            // SetItemDesc fills the titan's second option line; SetTitanDesc then writes its name
+            // and buff over the first.
+            SetItemDesc(tInfo);
             SetTitanDesc(tInfo);
         }
     }

@@ -148,6 +148,7 @@ public class ShopItemEquipButton : CallPopup
         if(m_tItemInfo.m_eCostType == COST_TYPE.COST_GRADE && SingletonMonoBehaviour<DataMgr>.Instance.Grade >= m_tItemInfo.m_iPrice)
         {
             m_bBuyItem = true;
+            SingletonMonoBehaviour<ShopMgr>.Instance.SetBuyData(m_eItemType, m_iIndex);
             
             SetItemLabel(m_bBuyItem);
         }

@@ -67,7 +67,7 @@ public class ShopMgr : SingletonMonoBehaviour<ShopMgr>
 			string path = Application.persistentDataPath + "ItemData";
 			if (File.Exists(path))
 			{
-				FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
+				using FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(file);
 
 				// The file layout per category, in array order, is the equipped key, a count, then
@@ -240,9 +240,8 @@ public class ShopMgr : SingletonMonoBehaviour<ShopMgr>
 
 	public int GetEquipItemIndex(int _iKey)
 	{
-		// The bound check compares against the entry count, which only matches the key when every
-		// category from 0 upward was restored.
-		if (_iKey >= m_DicShopEquipItemData.Count)
+		// A category whose equipped key was not restored gives 0.
+		if (!m_DicShopEquipItemData.ContainsKey(_iKey))
 		{
 			return 0;
 		}
