@@ -167,7 +167,7 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
 
         GameObject artifactUpGrade = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("UpGradeBar_Artifact")) as GameObject;
 
-        GameObject tempobj2 = artifactUpGrade.transform.FindChild("UpGradeButton").gameObject;
+        GameObject tempButtonObj = artifactUpGrade.transform.FindChild("UpGradeButton").gameObject;
 
         // 아티팩트 정보 생성
         Artifact tempArtifact = new Artifact();
@@ -177,8 +177,8 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
         tempArtifact.m_iCurrntValue = tempArtifact.m_tInfo.m_iBaseOptionValue;
         tempArtifact.m_iCurrentTapDamage = tempArtifact.m_tInfo.m_iBaseTapDamage;
 
-        tempobj2.AddComponent("ArtifactUpGrade");
-        tempobj2.GetComponent<ArtifactUpGrade>().Info = tempArtifact;
+        tempButtonObj.AddComponent("ArtifactUpGrade");
+        tempButtonObj.GetComponent<ArtifactUpGrade>().Info = tempArtifact;
 
         // 보유 아티팩트 목록에 추가
         SingletonMonoBehaviour<DataMgr>.Instance.AddAtifact(tempArtifact);
@@ -206,15 +206,15 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
         // 게임오브젝트 생성
         GameObject artifactUpGrade = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("UpGradeBar_Artifact")) as GameObject;
 
-        GameObject tempobj2 = artifactUpGrade.transform.FindChild("UpGradeButton").gameObject;
+        GameObject tempButtonObj = artifactUpGrade.transform.FindChild("UpGradeButton").gameObject;
 
         // 저장에 사용하였던 아티팩트 값을 넘겨주어야함 + 값을 현재 레벨에 따라서 다시 셋팅
         Artifact tempArtifact = _tArtifact;
 
         tempArtifact.m_iCurrentTapDamage = tempArtifact.m_tInfo.m_iBaseTapDamage * _tArtifact.m_iArtifactLevel;
 
-        tempobj2.AddComponent("ArtifactUpGrade");
-        tempobj2.GetComponent<ArtifactUpGrade>().Info = tempArtifact;
+        tempButtonObj.AddComponent("ArtifactUpGrade");
+        tempButtonObj.GetComponent<ArtifactUpGrade>().Info = tempArtifact;
 
         return artifactUpGrade;
     }

@@ -44,7 +44,7 @@ public class ArtifactObj : MonoBehaviour
 
         // The sideways push fades to zero at 1 second and then reverses, while the speed toward
         // the target keeps rising.
-        Vector3 local = m_vDir * (2f - 2f * m_fTime) * fMove;
-        transform.localPosition += vDir * fMove * (300f + m_fTime * 50f) + local;
+        Vector3 vSidePush = m_vDir * (2f - 2f * m_fTime) * fMove;
+        transform.localPosition += vDir * fMove * (300f + m_fTime * 50f) + vSidePush;
     }
 }

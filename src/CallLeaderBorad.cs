@@ -10,15 +10,15 @@ public class CallLeaderBorad : CallPopup {
         }
         else
         {
-            GameObject obj = CreatePopup("InternetConnectPopup");
-            if (obj.transform.FindChild("Desc_0") != null)
+            GameObject popupObj = CreatePopup("InternetConnectPopup");
+            if (popupObj.transform.FindChild("Desc_0") != null)
             {
-                obj.transform.FindChild("Desc_0").GetComponent<UILabel>().text = "구글플레이에 로그인 해야합니다.";
+                popupObj.transform.FindChild("Desc_0").GetComponent<UILabel>().text = "구글플레이에 로그인 해야합니다.";
             }
             else
             {
-                obj.transform.parent = null;
-                UnityEngine.Object.DestroyObject(obj.gameObject);
+                popupObj.transform.parent = null;
+                UnityEngine.Object.DestroyObject(popupObj.gameObject);
             }
         }
     }

@@ -116,8 +116,8 @@ public class Coin : MonoBehaviour
 
     void CreateCoinValue()
     {
-        GameObject obj = ObjMgr.Instance.GetFontObj() ;
-        DamageFont DFScript = obj.GetComponent<DamageFont>() ;
+        GameObject damageFontObj = ObjMgr.Instance.GetFontObj() ;
+        DamageFont DFScript = damageFontObj.GetComponent<DamageFont>() ;
         DFScript.Position = m_Transform.localPosition ;
         DFScript.Damage = m_dGold ;
         DFScript.Speed = 20f ;

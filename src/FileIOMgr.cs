@@ -97,14 +97,14 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             }
 
             DateTime ClientNow = DateTime.Now;
-            double yer = (double)ClientNow.Year * TimeScailValue.g_iYear;
-            double monh = (double)ClientNow.Month * TimeScailValue.g_iMonth;
-            double da = (double)ClientNow.Day * TimeScailValue.g_iDay;
-            double hou = (double)ClientNow.Hour * TimeScailValue.g_iHour;
-            double minu = (double)ClientNow.Minute * TimeScailValue.g_iMinute;
-            double sec = (double)ClientNow.Second;
+            double nowYear = (double)ClientNow.Year * TimeScailValue.g_iYear;
+            double nowMonth = (double)ClientNow.Month * TimeScailValue.g_iMonth;
+            double nowDay = (double)ClientNow.Day * TimeScailValue.g_iDay;
+            double nowHour = (double)ClientNow.Hour * TimeScailValue.g_iHour;
+            double nowMinute = (double)ClientNow.Minute * TimeScailValue.g_iMinute;
+            double nowSecond = (double)ClientNow.Second;
             
-            endTime =  (yer + monh + da + hou + minu + sec);
+            endTime =  (nowYear + nowMonth + nowDay + nowHour + nowMinute + nowSecond);
             
             m_dFlowTime = (endTime - startTime);
 
@@ -137,21 +137,21 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
 
     public string LastTimeToString()
     {
-        DateTime ret = DateTime.Now;
+        DateTime now = DateTime.Now;
 
         StringBuilder sb = new StringBuilder();
         sb.Append("[");
-        sb.Append(ret.Year.ToString());
+        sb.Append(now.Year.ToString());
         sb.Append("/");
-        sb.Append(ret.Month.ToString());
+        sb.Append(now.Month.ToString());
         sb.Append("/");
-        sb.Append(ret.Day.ToString());
+        sb.Append(now.Day.ToString());
         sb.Append("/");
-        sb.Append(ret.Hour.ToString());
+        sb.Append(now.Hour.ToString());
         sb.Append("/");
-        sb.Append(ret.Minute.ToString());
+        sb.Append(now.Minute.ToString());
         sb.Append("/");
-        sb.Append(ret.Second.ToString());
+        sb.Append(now.Second.ToString());
         sb.Append("]");
 
         return sb.ToString();
@@ -395,15 +395,15 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
     {
         string data = SJSerialize(ServerData);
 
-        WWWForm data2 = new WWWForm();
+        WWWForm wwwForm = new WWWForm();
 
         string UserID = Social.localUser.id;
-        data2.AddField("UserID", UserID);
-        data2.AddField("DataType", "Save");
-        data2.AddField("SaveData", data);
-        data2.AddField("TimeData", LastTimeToString());
+        wwwForm.AddField("UserID", UserID);
+        wwwForm.AddField("DataType", "Save");
+        wwwForm.AddField("SaveData", data);
+        wwwForm.AddField("TimeData", LastTimeToString());
 
-        WWW wwwData = new WWW("http://203.0.113.10/DataServer.php", data2);
+        WWW wwwData = new WWW("http://203.0.113.10/DataServer.php", wwwForm);
         ServerData.Clear();
 
         yield return wwwData;
@@ -692,18 +692,18 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
     {
         for (int i = 1; i < 4; i++)
         {
-            string AFilePath = Application.persistentDataPath + "SavantInfo" + i;
-            string BFilePath = Application.persistentDataPath + "PlayerInfo" + i;
+            string SavantFilePath = Application.persistentDataPath + "SavantInfo" + i;
+            string PlayerFilePath = Application.persistentDataPath + "PlayerInfo" + i;
 
-            if (File.Exists(AFilePath))
+            if (File.Exists(SavantFilePath))
             {
-                FileInfo TheFile = new FileInfo(AFilePath);
+                FileInfo TheFile = new FileInfo(SavantFilePath);
                 TheFile.Delete();
             }
             
-            if (File.Exists(BFilePath))
+            if (File.Exists(PlayerFilePath))
             {
-                FileInfo TheFile = new FileInfo(BFilePath);
+                FileInfo TheFile = new FileInfo(PlayerFilePath);
                 TheFile.Delete();
             }
         }

@@ -83,9 +83,9 @@ public class GoldChest : MonoBehaviour
             Vector3 vPos = transform.localPosition ;
             for ( int i = 0 ; i < 4 ; ++i )
             {
-                int iXX = Random.Range( -5 , 5 ) ;
-                int iYY = Random.Range( 5 , 10 ) ;
-                ObjMgr.Instance.CreateEffect( "AttSmoke", new Vector3( vPos.x + iXX , vPos.y + iYY , 0 ) , new Vector3( 2.5f , 2.5f , 1 ) ) ;
+                int iOffsetX = Random.Range( -5 , 5 ) ;
+                int iOffsetY = Random.Range( 5 , 10 ) ;
+                ObjMgr.Instance.CreateEffect( "AttSmoke", new Vector3( vPos.x + iOffsetX , vPos.y + iOffsetY , 0 ) , new Vector3( 2.5f , 2.5f , 1 ) ) ;
             }
 
             if( iCoinIndex == 7 )
@@ -119,8 +119,8 @@ public class GoldChest : MonoBehaviour
 
     void CreateCoinValue()
     {
-        GameObject obj = ObjMgr.Instance.GetFontObj() ;
-        DamageFont DFScript = obj.GetComponent<DamageFont>() ;
+        GameObject damageFontObj = ObjMgr.Instance.GetFontObj() ;
+        DamageFont DFScript = damageFontObj.GetComponent<DamageFont>() ;
         DFScript.Position = transform.localPosition;
         DFScript.Damage = m_dGold ;
         DFScript.Speed = 20f ;

@@ -77,19 +77,19 @@ public class LuckyBox : MonoBehaviour
             iRand = Random.Range ( 0 , 25 ) ;
         }
 
-        int iNum = 0 ;
+        int iItemIndex = 0 ;
         // The first limit the draw falls below picks the index; a draw of 30 gives index 5.
         for ( int i = 0 ; i < 9 ; ++i ) 
         {
             if( iRand < m_iArrayProbability[i] ) 
             {
-                iNum = i ;
+                iItemIndex = i ;
                 break ;
             }
         }
 
         GameObject ItemObj = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "LuckyBoxItem" ) ) as GameObject ;
-        ItemObj.GetComponent<LuckyBoxItem>().Index = iNum ;
+        ItemObj.GetComponent<LuckyBoxItem>().Index = iItemIndex ;
         ItemObj.GetComponent<LuckyBoxItem>().Position = m_vPos ;
 
         //업적보드

@@ -82,8 +82,8 @@ public class LuckyBoxItem : MonoBehaviour
 
     void CreateCoinValue()
     {
-        GameObject obj = ObjMgr.Instance.GetFontObj() ;
-        DamageFont DFScript = obj.GetComponent<DamageFont>() ;
+        GameObject damageFontObj = ObjMgr.Instance.GetFontObj() ;
+        DamageFont DFScript = damageFontObj.GetComponent<DamageFont>() ;
         DFScript.Position = m_Transform.localPosition ;
         DFScript.Speed = 20f ;
         DFScript.FONTTYPE = DamageFont.FONT_TYPE.FONT_COIN ;

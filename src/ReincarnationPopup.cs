@@ -20,8 +20,8 @@ public class ReincarnationPopup : PopupBase
         // multiplies them by 1.2, cut down to a whole number every step. For example grade 250
         // gives (250 - 85) / 12 = 13, then 15, then 18.
         int iStageCnt = Mathf.Max(((SingletonMonoBehaviour<DataMgr>.Instance.Grade) - 85) / 12, 0);
-        int s = SingletonMonoBehaviour<DataMgr>.Instance.Grade / 100;
-        for (int i = 0; i < s; i++)
+        int iGradeHundreds = SingletonMonoBehaviour<DataMgr>.Instance.Grade / 100;
+        for (int i = 0; i < iGradeHundreds; i++)
         {
             iStageCnt = (int)(iStageCnt * 1.2f);
         }

@@ -74,12 +74,12 @@ public class Savant : MonoBehaviour
         double dAtt = m_dDps * m_tInfo.m_fAttDelay;
         dAtt += dAtt * SingletonMonoBehaviour<DataMgr>.Instance.GetOptionValue(DataMgr.OPTION_TYPE.ALLDAMAGE_INCREASE) * 0.01;
 
-        double dTmp = SingletonMonoBehaviour<DataMgr>.Instance.GetOptionValue(DataMgr.OPTION_TYPE.SAVANT_DPS);
+        double dSavantDps = SingletonMonoBehaviour<DataMgr>.Instance.GetOptionValue(DataMgr.OPTION_TYPE.SAVANT_DPS);
         // A value of -1 means no helper DPS option; both bonuses are percentages applied one after
         // the other.
-        if (dTmp != -1d)
+        if (dSavantDps != -1d)
         {
-            dAtt += dAtt * dTmp * 0.01;
+            dAtt += dAtt * dSavantDps * 0.01;
         }
 
         SingletonMonoBehaviour<GameMgr>.Instance.AttBlock(dAtt);

@@ -9,7 +9,7 @@ public class SavantButtonCreater : MonoBehaviour {
 
        GameObject pPrefabObj = SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("UpGradeBar");
 
-       for( int c = 0;c < iCount;c++ )
+       for( int i = 0;i < iCount;i++ )
        {
            GameObject pObj = Instantiate(pPrefabObj) as GameObject;
 
@@ -23,7 +23,7 @@ public class SavantButtonCreater : MonoBehaviour {
            pButtonObj.AddComponent("SavantUpGrade");
            pObj.transform.parent = transform;
            pObj.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
-           pButtonObj.GetComponent<SavantUpGrade>().Index = c;
+           pButtonObj.GetComponent<SavantUpGrade>().Index = i;
        }
        GetComponent<UIGrid>().repositionNow = true;
     }

@@ -85,7 +85,7 @@ public class UpGradeCreater : MonoBehaviour {
 
         GameObject tempObj = Instantiate(tempPref) as GameObject;
 
-        GameObject tempobj2 = tempObj.transform.FindChild("UpGradeButton").gameObject;
+        GameObject tempButtonObj = tempObj.transform.FindChild("UpGradeButton").gameObject;
 
         tempObj.transform.parent = transform;
         tempObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -93,12 +93,12 @@ public class UpGradeCreater : MonoBehaviour {
         switch (m_FuntionType)
         {
             case FuntionType.PlayerUpGrade:
-                     tempobj2.AddComponent("PlayerUpGrade");
-                     tempobj2.GetComponent<PlayerUpGrade>().Index = _iIndex;
+                     tempButtonObj.AddComponent("PlayerUpGrade");
+                     tempButtonObj.GetComponent<PlayerUpGrade>().Index = _iIndex;
                 break;
             case FuntionType.SavantUpGrade:
-                     tempobj2.AddComponent("SavantUpGrade");
-                     tempobj2.GetComponent<SavantUpGrade>().Index = _iIndex;
+                     tempButtonObj.AddComponent("SavantUpGrade");
+                     tempButtonObj.GetComponent<SavantUpGrade>().Index = _iIndex;
 
                 // 스킬 액티브는 따로 생성
                 GameObject tempSkillObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("SkillActive")) as GameObject;
@@ -108,13 +108,13 @@ public class UpGradeCreater : MonoBehaviour {
                 tempSkillObj.transform.localPosition = new Vector3(0f, 0f, 0f);
                 tempSkillObj.transform.localScale = new Vector3(1f, 1f, 1f);
 
-                tempobj2.GetComponent<SavantUpGrade>().SetSkillActiveObj(tempSkillObj);
+                tempButtonObj.GetComponent<SavantUpGrade>().SetSkillActiveObj(tempSkillObj);
                 break;
             case FuntionType.ArtifactUpGrade:
-                     tempobj2.AddComponent("ArtifactUpGrade");
+                     tempButtonObj.AddComponent("ArtifactUpGrade");
                 break;
             case FuntionType.CashShop:
-                     tempobj2.AddComponent("CashShopFuntion");
+                     tempButtonObj.AddComponent("CashShopFuntion");
                 break;
         }
         
