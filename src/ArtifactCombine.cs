@@ -96,23 +96,23 @@ public class ArtifactCombine : MonoBehaviour
 
     void OnClick()
     {
-        int iActiveArtifact = SingletonMonoBehaviour<DataMgr>.Instance.Artifact;
+        int iArtifactPoint = SingletonMonoBehaviour<DataMgr>.Instance.Artifact;
         int iArtifactCount = SingletonMonoBehaviour<DataMgr>.Instance.GetArtifactCount();
         // Must stay the same formula as RenewalLabel so the shown cost matches the amount charged.
         int iCost = (int)((2* iArtifactCount) + (2f * Mathf.Pow(1.8f, (iArtifactCount - 1))));
 
-        if (iActiveArtifact < iCost)
+        if (iArtifactPoint < iCost)
         {
             return;
         }
         // The currency is taken before CombineArtifact and given back when that returns null
         // (every artifact is owned).
-        SingletonMonoBehaviour<DataMgr>.Instance.Artifact = iActiveArtifact - iCost;
+        SingletonMonoBehaviour<DataMgr>.Instance.Artifact = iArtifactPoint - iCost;
 
         GameObject pArtifactObj = SingletonMonoBehaviour<ArtifactMgr>.Instance.CombineArtifact();
         if (pArtifactObj == null)
         {
-            SingletonMonoBehaviour<DataMgr>.Instance.Artifact = iActiveArtifact;
+            SingletonMonoBehaviour<DataMgr>.Instance.Artifact = iArtifactPoint;
             return;
         }
         pArtifactObj.transform.parent = pParentGrid.transform;

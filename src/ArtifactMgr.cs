@@ -142,7 +142,7 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
     }
 
     // 아티팩트 카운트 정보가져가기
-    public int TotalSavantCnt()
+    public int TotalArtifactCnt()
     {
         return m_DicArtifactProto.Count;
     }

@@ -9,9 +9,9 @@ public class CallArtifactInfo : CallPopup {
     }
     void OnClick()
     {
-        GameObject ArtifactObj = CreatePopup("ArtifactPopup");
+        GameObject newObj = CreatePopup("ArtifactPopup");
 
         // The name is set right after creation, before the popup's Start reads it.
-        ArtifactObj.GetComponent<ArtifactInfoPopup>().ArtifactName = m_strName;
+        newObj.GetComponent<ArtifactInfoPopup>().ArtifactName = m_strName;
     }
 }

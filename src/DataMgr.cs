@@ -361,7 +361,7 @@ public class DataMgr : SingletonMonoBehaviour<DataMgr>
         for (int i = 0; i < m_iSkillCnt; i++)
         {
             PlayerSkill pSkill = GetPlayerSkill(i);
-            if (pSkill.SkillLevel > 0 && !pSkill.OnEnable)
+            if (pSkill.SkillLevel > 0 && !pSkill.UseEnable)
             {
                 pSkill.ResetCoolTime();
             }

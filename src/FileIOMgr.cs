@@ -315,7 +315,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
                 int iSkillLevel = Convert.ToInt32(listData[iIndex]);
                 iIndex++;
 
-                double fValue = Convert.ToDouble(listData[iIndex]);
+                double dValue = Convert.ToDouble(listData[iIndex]);
                 iIndex++;
 
                 float fTimer = Convert.ToSingle(listData[iIndex]);
@@ -323,7 +323,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
 
                 if (iSkillLevel != 0)
                 {
-                    SingletonMonoBehaviour<DataMgr>.Instance.SetSkillValue(i + 1, iSkillLevel, fValue);
+                    SingletonMonoBehaviour<DataMgr>.Instance.SetSkillValue(i + 1, iSkillLevel, dValue);
                 }
 
                 PlayerSkill tInfo = SingletonMonoBehaviour<DataMgr>.Instance.GetPlayerSkill(i);
@@ -341,13 +341,13 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
                 int iLevel = Convert.ToInt32(listData[iIndex]);
                 iIndex++;
 
-                double dLevel = Convert.ToDouble(listData[iIndex]);
+                double dDPS = Convert.ToDouble(listData[iIndex]);
                 iIndex++;
 
                 int iSkillLevel = Convert.ToInt32(listData[iIndex]);
                 iIndex++;
 
-                SingletonMonoBehaviour<DataMgr>.Instance.SavantUpGrade(iSavantID, iLevel, dLevel, 0);
+                SingletonMonoBehaviour<DataMgr>.Instance.SavantUpGrade(iSavantID, iLevel, dDPS, 0);
                 SingletonMonoBehaviour<DataMgr>.Instance.SavantSkillActive(iSavantID, iSkillLevel);
                 
             }
@@ -585,12 +585,12 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
         for (int i = 0; i < 6; i++)
         {
             int iSkillLevel = reader.ReadInt32();
-            double fValue = reader.ReadDouble();
+            double dValue = reader.ReadDouble();
             float fTimer = reader.ReadSingle();
 
             if (iSkillLevel != 0)
             {
-                SingletonMonoBehaviour<DataMgr>.Instance.SetSkillValue(i + 1, iSkillLevel, fValue);
+                SingletonMonoBehaviour<DataMgr>.Instance.SetSkillValue(i + 1, iSkillLevel, dValue);
             }
 
             PlayerSkill tInfo = SingletonMonoBehaviour<DataMgr>.Instance.GetPlayerSkill(i);
@@ -622,10 +622,10 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             
             int iID = reader.ReadInt32();
             int iLevel = reader.ReadInt32();
-            double dLevel = reader.ReadDouble();
+            double dDPS = reader.ReadDouble();
             int iSkillLevel = reader.ReadInt32();
 
-            SingletonMonoBehaviour<DataMgr>.Instance.SavantUpGrade(iID, iLevel, dLevel, 0);
+            SingletonMonoBehaviour<DataMgr>.Instance.SavantUpGrade(iID, iLevel, dDPS, 0);
             SingletonMonoBehaviour<DataMgr>.Instance.SavantSkillActive(iID, iSkillLevel);
         }
         

@@ -465,9 +465,9 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
         for (int i = 0; i < 6; i++)
         {
-            GameObject coinParticle = SingletonMonoBehaviour<ObjMgr>.Instance.GetCrashParticleObj();
-            coinParticle.GetComponent<CrashPaticle>().Type = CrashPaticle.ParticleType.TYPE_Strong;
-            coinParticle.GetComponent<CrashPaticle>().Position = new Vector3(0, 45, 0);
+            GameObject crashParticleObj = SingletonMonoBehaviour<ObjMgr>.Instance.GetCrashParticleObj();
+            crashParticleObj.GetComponent<CrashPaticle>().Type = CrashPaticle.ParticleType.TYPE_Strong;
+            crashParticleObj.GetComponent<CrashPaticle>().Position = new Vector3(0, 45, 0);
         }
     }
 
@@ -540,14 +540,14 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
             for(int i = 0;i<11;i++)
             {
-                float fZ = UnityEngine.Random.Range(0.5f, 1.5f);
+                float fScail = UnityEngine.Random.Range(0.5f, 1.5f);
                 SingletonMonoBehaviour<ObjMgr>.Instance.CreateEffect("Smoke", new Vector3(
-                    (i - 5) * 30, 0, 0), new Vector3(fZ + 1, fZ + 1, 1), new Vector3(0,0,UnityEngine.Random.Range(0,360)));
+                    (i - 5) * 30, 0, 0), new Vector3(fScail + 1, fScail + 1, 1), new Vector3(0,0,UnityEngine.Random.Range(0,360)));
             }
 
             // There is a 1 in 50 chance of a diamond instead of four coin bursts.
-            int _iRand = UnityEngine.Random.Range(0, 50);
-            if (_iRand == 10)
+            int iRand = UnityEngine.Random.Range(0, 50);
+            if (iRand == 10)
             {
                 //Dia
                 GameObject diaObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("DiaObj")) as GameObject;
@@ -592,9 +592,9 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
             for (int i = 0; i < 11; i++)
             {
-                float fZ = UnityEngine.Random.Range(0.5f, 1.5f);
+                float fScail = UnityEngine.Random.Range(0.5f, 1.5f);
                 SingletonMonoBehaviour<ObjMgr>.Instance.CreateEffect("Smoke", new Vector3(
-                    (i - 5) * 30, 0, 0), new Vector3(fZ + 1, fZ + 1, 1), new Vector3(0, 0, UnityEngine.Random.Range(0, 360)));
+                    (i - 5) * 30, 0, 0), new Vector3(fScail + 1, fScail + 1, 1), new Vector3(0, 0, UnityEngine.Random.Range(0, 360)));
             }
 
             // This snaps BP to a whole block, discarding overkill damage.

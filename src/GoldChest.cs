@@ -90,8 +90,8 @@ public class GoldChest : MonoBehaviour
 
             if( iCoinIndex == 7 )
             {
-                GameObject Coin = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "DiaObj" ) ) as GameObject;
-                Coin.GetComponent<DiaObj>().Position = transform.localPosition;
+                GameObject diaObj = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "DiaObj" ) ) as GameObject;
+                diaObj.GetComponent<DiaObj>().Position = transform.localPosition;
             }
             else
             {

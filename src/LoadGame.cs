@@ -119,8 +119,8 @@ public class LoadGame : MonoBehaviour {
             //load Time
             if (File.Exists(strPath))
             {
-                using FileStream TestFile = new FileStream(strPath, FileMode.Open, FileAccess.Read);
-                BinaryReader Reader = new BinaryReader(TestFile);
+                using FileStream TimeFile = new FileStream(strPath, FileMode.Open, FileAccess.Read);
+                BinaryReader Reader = new BinaryReader(TimeFile);
 
                 float fFileYear     = ((float)Reader.ReadInt32()) * TimeScailValue.g_iYear;
                 float fFileMonth    = ((float)Reader.ReadInt32()) * TimeScailValue.g_iMonth;
@@ -130,7 +130,7 @@ public class LoadGame : MonoBehaviour {
                 float fFileSecond   = (float)Reader.ReadInt32();
                 fTimeFile = fFileYear + fFileMonth +  fFileDay + fFileHour + fFileMinute + fFileSecond;
                 Reader.Close();
-                TestFile.Close();
+                TimeFile.Close();
             }
 
             _strServerLastTime = _strServerLastTime.Remove(_strServerLastTime.Length - 1, 1);

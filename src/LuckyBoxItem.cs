@@ -104,9 +104,9 @@ public class LuckyBoxItem : MonoBehaviour
                 // selects which timer is shown.
                 CreateSkillControll ( GameMgr.SKILL_TYPE.INFINITY_SPADE , 15 ) ;
                 CreateSkillTimer ( 1, 15f ) ;
-                GameObject SwordObj = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "InfinitySpade" ) ) as GameObject;
-                SwordObj.GetComponent<InfinitySpade>().AttDist = 0.04f ;
-                SwordObj.GetComponent<InfinitySpade>().UseTime = 15.0f;
+                GameObject SpadeObj = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "InfinitySpade" ) ) as GameObject;
+                SpadeObj.GetComponent<InfinitySpade>().AttDist = 0.04f ;
+                SpadeObj.GetComponent<InfinitySpade>().UseTime = 15.0f;
                 break ;
             case 2 :
                 CreateSkillControll ( GameMgr.SKILL_TYPE.BERSERKER_LUCKY_BOX , 15 ) ;
@@ -147,9 +147,9 @@ public class LuckyBoxItem : MonoBehaviour
 
     void CreateSkillControll( GameMgr.SKILL_TYPE _eType , float _fUseTime ) 
     {
-        GameObject Timer = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "SkillControll" ) ) as GameObject;
-        Timer.GetComponent<SkillControl>().Type = _eType ;
-        Timer.GetComponent<SkillControl>().UseTime = _fUseTime ;
+        GameObject SkillControlObj = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "SkillControll" ) ) as GameObject;
+        SkillControlObj.GetComponent<SkillControl>().Type = _eType ;
+        SkillControlObj.GetComponent<SkillControl>().UseTime = _fUseTime ;
     }
 
     void CreateSkillTimer( int _iIndex , float _fUseTime ) 
@@ -161,10 +161,10 @@ public class LuckyBoxItem : MonoBehaviour
 
     void CreateVideoPopup( VideoAdsPopup.AdType _eType ) 
     {
-        GameObject GoldTimerPopup = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "LuckyBoxPopUP" ) ) as GameObject;
-        GoldTimerPopup.transform.FindChild( "OK_Button" ).GetComponent<VideoAdsPopup>().Type = _eType ;
+        GameObject VideoPopup = GameObject.Instantiate( ObjMgr.Instance.GetPrefab( "LuckyBoxPopUP" ) ) as GameObject;
+        VideoPopup.transform.FindChild( "OK_Button" ).GetComponent<VideoAdsPopup>().Type = _eType ;
         // The popup's parent is set before its scale so that 2x is local to that panel.
-        GoldTimerPopup.transform.parent = GameObject.Find( "ScreenOverPanel" ).transform ;
-        GoldTimerPopup.transform.localScale = new Vector3( 2 , 2 , 1 ) ;
+        VideoPopup.transform.parent = GameObject.Find( "ScreenOverPanel" ).transform ;
+        VideoPopup.transform.localScale = new Vector3( 2 , 2 , 1 ) ;
     }
 }

@@ -10,7 +10,7 @@ public class ObjMgr : SingletonMonoBehaviour<ObjMgr> {
 
 	Dictionary<string, GameObject> m_ObjPrefabMgr = new Dictionary<string, GameObject>();
 
-	Stack <GameObject> m_listPaticleEffectPool = new Stack<GameObject>();
+	Stack <GameObject> m_stackPaticleEffectPool = new Stack<GameObject>();
 	Stack <GameObject> m_stackDamageFontPool = new Stack<GameObject>();
 	
 	public ObjMgr() { }
@@ -25,7 +25,7 @@ public class ObjMgr : SingletonMonoBehaviour<ObjMgr> {
 		{
 			UnityEngine.GameObject pObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("CrashParticle")) as GameObject;
 			pObj.SetActive(false);
-			m_listPaticleEffectPool.Push(pObj);
+			m_stackPaticleEffectPool.Push(pObj);
 		}
 
 		for(int i =0; i<20; i++)
@@ -44,9 +44,9 @@ public class ObjMgr : SingletonMonoBehaviour<ObjMgr> {
 	{
 		GameObject pObj = null;
 		
-		if(m_listPaticleEffectPool.Count > 0)
+		if(m_stackPaticleEffectPool.Count > 0)
 		{	
-			pObj = m_listPaticleEffectPool.Pop();
+			pObj = m_stackPaticleEffectPool.Pop();
 		}
 		else
 		{	
@@ -62,10 +62,10 @@ public class ObjMgr : SingletonMonoBehaviour<ObjMgr> {
 	/// Deactivates the object and pushes it onto the hit particle stack. Passing an object twice
 	/// puts it on the stack twice, so one object could then be handed out to two callers.
 	/// </summary>
-	public void ReturnCrashParticleObj(GameObject _pFontObj)
+	public void ReturnCrashParticleObj(GameObject _pParticleObj)
 	{
-		_pFontObj.SetActive(false);
-		m_listPaticleEffectPool.Push(_pFontObj);
+		_pParticleObj.SetActive(false);
+		m_stackPaticleEffectPool.Push(_pParticleObj);
 	}
 
 	public GameObject GetFontObj()

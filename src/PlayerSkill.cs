@@ -79,7 +79,7 @@ public class PlayerSkill : MonoBehaviour
         get { return m_fSkillUseTime; }
     }
 
-    public bool OnEnable
+    public bool UseEnable
     {
         get { return m_bUseEnable; }
         set { m_bUseEnable = value; }
@@ -227,15 +227,15 @@ public class PlayerSkill : MonoBehaviour
 
         if (m_iIndex == 1)
         {
-            GameObject AxObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("InfinitySpade")) as GameObject;
+            GameObject SpadeObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("InfinitySpade")) as GameObject;
             // Attack distance is the reciprocal of the skill value, e.g. 0.5 gives 2.
-            AxObj.GetComponent<InfinitySpade>().AttDist = (float)(1d / m_dSkillValue);
+            SpadeObj.GetComponent<InfinitySpade>().AttDist = (float)(1d / m_dSkillValue);
 
             // Here the artifact value adds whole seconds to the use time instead of a percentage.
             if (SingletonMonoBehaviour<DataMgr>.Instance.GetUseArtifact(m_strAmplificationArtifact))
-                AxObj.GetComponent<InfinitySpade>().UseTime = m_fSkillUseTime + SingletonMonoBehaviour<DataMgr>.Instance.GetUseArtifactInfo(m_strAmplificationArtifact).m_iCurrntValue;
+                SpadeObj.GetComponent<InfinitySpade>().UseTime = m_fSkillUseTime + SingletonMonoBehaviour<DataMgr>.Instance.GetUseArtifactInfo(m_strAmplificationArtifact).m_iCurrntValue;
             else
-                AxObj.GetComponent<InfinitySpade>().UseTime = m_fSkillUseTime;
+                SpadeObj.GetComponent<InfinitySpade>().UseTime = m_fSkillUseTime;
 
 
         }

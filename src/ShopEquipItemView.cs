@@ -7,8 +7,8 @@ public class ShopEquipItemView : MonoBehaviour
 {
     [SerializeField]
     private int m_iSlotNumber;
-    private UILabel m_strItemName;
-    private UILabel m_strItemOption;
+    private UILabel m_ItemNameLabel;
+    private UILabel m_ItemOptionLabel;
     [SerializeField]
     private SHOP_ITEM_TYPE m_eType = SHOP_ITEM_TYPE.ITEM_END;
     private string m_strImgName = string.Empty;
@@ -27,8 +27,8 @@ public class ShopEquipItemView : MonoBehaviour
         m_strImgName = SingletonMonoBehaviour<ShopMgr>.Instance.TypeImgHeaderString(m_eType);
         GetComponent<UISprite>().spriteName = m_strImgName + tInfo.m_iIndex.ToString();
         SingletonMonoBehaviour<ShopMgr>.Instance.SetSelectIndex(tInfo.m_iIndex);
-        m_strItemName = transform.FindChild("Name").GetComponent<UILabel>();
-        m_strItemOption = transform.FindChild("Option").GetComponent<UILabel>();
+        m_ItemNameLabel = transform.FindChild("Name").GetComponent<UILabel>();
+        m_ItemOptionLabel = transform.FindChild("Option").GetComponent<UILabel>();
     }
     // Update is called once per frame
     void Update()
@@ -63,12 +63,12 @@ public class ShopEquipItemView : MonoBehaviour
         int iWidth = tSprite.width / 2;
         int iHeight = tSprite.height / 2;
         tSprite.SetDimensions(iWidth, iHeight);
-        m_strItemName.text = _tInfo.m_strName;
-        m_strItemOption.text = _tInfo.m_strDesc;
+        m_ItemNameLabel.text = _tInfo.m_strName;
+        m_ItemOptionLabel.text = _tInfo.m_strDesc;
     }
     void SetItemDesc(ShopItemInfo _tInfo)
     {
-        m_strItemName.text = _tInfo.m_strName;
+        m_ItemNameLabel.text = _tInfo.m_strName;
 
         string strOption = string.Empty;
         // Option types not listed here show only the value and "% 증가".
@@ -95,6 +95,6 @@ public class ShopEquipItemView : MonoBehaviour
         {
             transform.FindChild("Option_1").GetComponent<UILabel>().text = "탭데미지" + _tInfo.m_iTapDamageValue.ToString() + "% 증가";
         }
-        m_strItemOption.text = strOption+_tInfo.m_iOptionValue.ToString()+"% 증가";
+        m_ItemOptionLabel.text = strOption+_tInfo.m_iOptionValue.ToString()+"% 증가";
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Tips : MonoBehaviour {
 
     
-    static readonly int iLastIndex = 9;
+    static readonly int iTipCnt = 9;
 
     int m_iIndex = 0;
 
@@ -48,7 +48,7 @@ public class Tips : MonoBehaviour {
             transform.FindChild("Desc_0").GetComponent<UILabel>().text = m_strDesc_0;
         }
         ++m_iIndex; 
-        if (m_iIndex >= iLastIndex)
+        if (m_iIndex >= iTipCnt)
         {
             m_iIndex = 0;
         }

@@ -54,14 +54,14 @@ public class VideoAdsPopup : PopupBase
                 }
             break;
             case AdType.Gold:
-                double tGold = SingletonMonoBehaviour<GameMgr>.Instance.GetCurrentStageGold();
-                tGold = Math.Ceiling(tGold);
+                double dGold = SingletonMonoBehaviour<GameMgr>.Instance.GetCurrentStageGold();
+                dGold = Math.Ceiling(dGold);
                 // Gold comes as 35 coins each worth one stage's gold, which is why Start shows
                 // stage gold times 35.
                 for (int i = 0; i < 35; i++)
                 {
                     GameObject newObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("Coin")) as GameObject;
-                    newObj.transform.GetComponent<Coin>().Gold = tGold;
+                    newObj.transform.GetComponent<Coin>().Gold = dGold;
                 }
             break;
             case AdType.HolyGrail:
@@ -70,9 +70,9 @@ public class VideoAdsPopup : PopupBase
                 GameObject newSkillObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("SkillControll")) as GameObject;
                 newSkillObj.GetComponent<SkillControl>().Type = GameMgr.SKILL_TYPE.HOLY_GRAIL;
                 newSkillObj.GetComponent<SkillControl>().UseTime = 20f;
-                GameObject newSkill = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("SkillTimer")) as GameObject;
-                newSkill.GetComponent<SkillTimer>().Index = 5;
-                newSkill.GetComponent<SkillTimer>().UseTime = 20f;
+                GameObject newTimerObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("SkillTimer")) as GameObject;
+                newTimerObj.GetComponent<SkillTimer>().Index = 5;
+                newTimerObj.GetComponent<SkillTimer>().UseTime = 20f;
             break;
         }
 
@@ -82,31 +82,31 @@ public class VideoAdsPopup : PopupBase
     void Start()
     {
         // The icon and reward text live on the parent object, not on this button.
-        GameObject tEffect = transform.parent.FindChild("Icon_Img").gameObject;
+        GameObject tIcon = transform.parent.FindChild("Icon_Img").gameObject;
         GameObject tLabel = transform.parent.FindChild("RewardDesc").gameObject;
-        if(tEffect != null)
+        if(tIcon != null)
         {
             switch(m_eType)
             {
                 case AdType.Diamond:
-                    tEffect.GetComponent<UISprite>().spriteName = "CashIcon";
+                    tIcon.GetComponent<UISprite>().spriteName = "CashIcon";
                     tLabel.GetComponent<UILabel>().text = "다이아 5개";
-                    tEffect.GetComponent<UISprite>().MakePixelPerfect();
-                    tEffect.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                    tIcon.GetComponent<UISprite>().MakePixelPerfect();
+                    tIcon.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
                     break;
                 case AdType.Gold:
-                    tEffect.GetComponent<UISprite>().spriteName = "Coin";
-                    double tGold = SingletonMonoBehaviour<GameMgr>.Instance.GetCurrentStageGold() * 35.0;
-                    tGold = Math.Ceiling(tGold);
-                    tLabel.GetComponent<UILabel>().text = "골드 " + SingletonMonoBehaviour<DataMgr>.Instance.ConvertFormatString(tGold) + "만큼 획득";
-                    tEffect.GetComponent<UISprite>().MakePixelPerfect();
-                    tEffect.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                    tIcon.GetComponent<UISprite>().spriteName = "Coin";
+                    double dGold = SingletonMonoBehaviour<GameMgr>.Instance.GetCurrentStageGold() * 35.0;
+                    dGold = Math.Ceiling(dGold);
+                    tLabel.GetComponent<UILabel>().text = "골드 " + SingletonMonoBehaviour<DataMgr>.Instance.ConvertFormatString(dGold) + "만큼 획득";
+                    tIcon.GetComponent<UISprite>().MakePixelPerfect();
+                    tIcon.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
                     break;
                 case AdType.HolyGrail:
-                    tEffect.GetComponent<UISprite>().spriteName = "Skill_Icon_5";
+                    tIcon.GetComponent<UISprite>().spriteName = "Skill_Icon_5";
                     tLabel.GetComponent<UILabel>().text = "20초간 터치하면 골드 드랍";
-                    tEffect.GetComponent<UISprite>().MakePixelPerfect();
-                    tEffect.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+                    tIcon.GetComponent<UISprite>().MakePixelPerfect();
+                    tIcon.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
                     break;
             }
 
