@@ -12,8 +12,7 @@ public class AchievmenentCreater : MonoBehaviour {
             GameObject InstObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("AchievementBar")) as GameObject;
             InstObj.transform.parent = gameObject.transform;
 
-            AchievementBar BarComponenet = InstObj.GetComponent<AchievementBar>();
-            BarComponenet.Index = i;
+            InstObj.GetComponent<AchievementBar>().Index = i;
         }
 
         // The grid is laid out again only after all children are parented.

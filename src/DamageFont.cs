@@ -88,9 +88,7 @@ public class DamageFont : MonoBehaviour {
             transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);   
         }
 
-        UILabel pLabel = GetComponent<UILabel>();
-
-        pLabel.text = SingletonMonoBehaviour<DataMgr>.Instance.ConvertFormatString(m_dValue);
+        GetComponent<UILabel>().text = SingletonMonoBehaviour<DataMgr>.Instance.ConvertFormatString(m_dValue);
     }
 
     // Update is called once per frame

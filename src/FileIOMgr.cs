@@ -89,7 +89,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
                 double day = (double)reader.ReadInt32() * TimeScailValue.g_iDay;
                 double hour = (double)reader.ReadInt32() * TimeScailValue.g_iHour;
                 double minute = (double)reader.ReadInt32() * TimeScailValue.g_iMinute;
-                double second = (double)reader.ReadInt32();
+                double second = reader.ReadInt32();
                 reader.Close();
                 fs.Close();
                 
@@ -102,7 +102,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
             double nowDay = (double)ClientNow.Day * TimeScailValue.g_iDay;
             double nowHour = (double)ClientNow.Hour * TimeScailValue.g_iHour;
             double nowMinute = (double)ClientNow.Minute * TimeScailValue.g_iMinute;
-            double nowSecond = (double)ClientNow.Second;
+            double nowSecond = ClientNow.Second;
             
             endTime =  (nowYear + nowMonth + nowDay + nowHour + nowMinute + nowSecond);
             
@@ -397,8 +397,7 @@ public class FileIOMgr : SingletonMonoBehaviour<FileIOMgr>
 
         WWWForm wwwForm = new WWWForm();
 
-        string UserID = Social.localUser.id;
-        wwwForm.AddField("UserID", UserID);
+        wwwForm.AddField("UserID", Social.localUser.id);
         wwwForm.AddField("DataType", "Save");
         wwwForm.AddField("SaveData", data);
         wwwForm.AddField("TimeData", LastTimeToString());

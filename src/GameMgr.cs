@@ -194,8 +194,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
                     if(i >= iEffectCnt - 1)
                     {
-                        int iCurCnt = iGetArtifactCnt % iEffectCnt;
-                        EffectObj.GetComponent<ArtifactObj>().ArtifactCnt += iCurCnt;
+                        EffectObj.GetComponent<ArtifactObj>().ArtifactCnt += iGetArtifactCnt % iEffectCnt;
                     }
                 }                
             }
@@ -598,7 +597,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
             }
 
             // This snaps BP to a whole block, discarding overkill damage.
-            SingletonMonoBehaviour<DataMgr>.Instance.BP = (float)(m_iActiveBlockCnt * 10);
+            SingletonMonoBehaviour<DataMgr>.Instance.BP = m_iActiveBlockCnt * 10;
 
             if(m_CoinDropSound != null && SingletonMonoBehaviour<SoundMgr>.Instance.EFFECT_SOUND)
             {

@@ -127,7 +127,7 @@ public class LoadGame : MonoBehaviour {
                 float fFileDay      = ((float)Reader.ReadInt32()) * TimeScailValue.g_iDay;
                 float fFileHour     = ((float)Reader.ReadInt32()) * TimeScailValue.g_iHour;
                 float fFileMinute   = ((float)Reader.ReadInt32()) * TimeScailValue.g_iMinute;
-                float fFileSecond   = (float)Reader.ReadInt32();
+                float fFileSecond   = Reader.ReadInt32();
                 fTimeFile = fFileYear + fFileMonth +  fFileDay + fFileHour + fFileMinute + fFileSecond;
                 Reader.Close();
                 TimeFile.Close();
@@ -158,7 +158,7 @@ public class LoadGame : MonoBehaviour {
             _strServerLastTime = _strServerLastTime.Remove(0, iIndex + 1);
 
             iIndex = _strServerLastTime.IndexOf("/");
-            float fSecond   = (float)Convert.ToInt32(_strServerLastTime);
+            float fSecond   = Convert.ToInt32(_strServerLastTime);
 
             fTimeServer = fYear + fMonth + fDay + fHour + fMinute + fSecond;
 

@@ -217,15 +217,15 @@ public class PlayerUpGrade : UpGradeButton
             SingletonMonoBehaviour<DataMgr>.Instance.PlayerLevel = m_iLevel;
             // Geometric series: 1.71·(1.068^L − 1)/0.068, rounded up. For example, L=1 gives
             // ceil(1.71) = 2.
-            m_dLevelUPCost = System.Math.Ceiling(1.71 * (1 - System.Math.Pow(m_dUpGradeRatio, (double)m_iLevel)) / (1 - m_dUpGradeRatio));
+            m_dLevelUPCost = System.Math.Ceiling(1.71 * (1 - System.Math.Pow(m_dUpGradeRatio, m_iLevel)) / (1 - m_dUpGradeRatio));
             // Notice : 클라 Att update
-            m_dCurrntValue = (double)System.Math.Ceiling((double)m_iLevel * System.Math.Pow(1.053, (double)(m_iLevel)));
-            m_dIncreaseOptionValue = System.Math.Ceiling((double)(m_iLevel + 1) * System.Math.Pow(1.053, (double)(m_iLevel + 1))) - m_dCurrntValue;
+            m_dCurrntValue = System.Math.Ceiling(m_iLevel * System.Math.Pow(1.053, m_iLevel));
+            m_dIncreaseOptionValue = System.Math.Ceiling((m_iLevel + 1) * System.Math.Pow(1.053, m_iLevel + 1)) - m_dCurrntValue;
         }
         else
         {
             // Each skill level multiplies the cost by 175.5784 from its base.
-            m_dLevelUPCost = System.Math.Ceiling(m_dBaseCost * System.Math.Pow(175.5784, (double)m_iLevel));
+            m_dLevelUPCost = System.Math.Ceiling(m_dBaseCost * System.Math.Pow(175.5784, m_iLevel));
             if (m_iLevel == 0)
             {
                 m_dCurrntValue = m_dBaseValue + (m_dIncreaseOptionValue * m_iLevel);
