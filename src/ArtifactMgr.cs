@@ -56,9 +56,9 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
                     _strCoolTime = m_DicArtifactProto[15].m_strName;
                 }
 
-                if(m_DicArtifactProto.ContainsKey(13))
+                if(m_DicArtifactProto.ContainsKey((int)ARTIFACT_TYPE.SWORD))
                 {
-                    _strAmplification = m_DicArtifactProto[13].m_strName;
+                    _strAmplification = m_DicArtifactProto[(int)ARTIFACT_TYPE.SWORD].m_strName;
                 }
                 break;
             case 1:
@@ -97,9 +97,9 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
                     _strCoolTime = m_DicArtifactProto[2].m_strName;
                 }
 
-                if (m_DicArtifactProto.ContainsKey(1))
+                if (m_DicArtifactProto.ContainsKey((int)ARTIFACT_TYPE.DRUID))
                 {
-                    _strAmplification = m_DicArtifactProto[1].m_strName;
+                    _strAmplification = m_DicArtifactProto[(int)ARTIFACT_TYPE.DRUID].m_strName;
                 }
                 break;
             case 5:
@@ -108,9 +108,9 @@ public class ArtifactMgr : SingletonMonoBehaviour<ArtifactMgr> {
                     _strCoolTime = m_DicArtifactProto[10].m_strName;
                 }
 
-                if (m_DicArtifactProto.ContainsKey(14))
+                if (m_DicArtifactProto.ContainsKey((int)ARTIFACT_TYPE.CUP))
                 {
-                    _strAmplification = m_DicArtifactProto[14].m_strName;
+                    _strAmplification = m_DicArtifactProto[(int)ARTIFACT_TYPE.CUP].m_strName;
                 }
                 break;
         }

@@ -312,7 +312,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
         {
             iMinCycle = 20;
         }
-        if (m_fLuckyBoxTimer > 60 * iMinCycle)
+        if (m_fLuckyBoxTimer > TimeScailValue.g_iMinute * iMinCycle)
         {
             m_fLuckyBoxTimer = 0;
             GameObject LuckyBoxObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("LuckyBox")) as GameObject;

@@ -23,7 +23,7 @@ public class Player : MonoBehaviour
 
         // Equip slots 0 to 3 are cast straight to SHOP_ITEM_TYPE, so the enum order must match the
         // slot numbering; types without a case in ChangePlayerItem are ignored.
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < (int)SHOP_ITEM_TYPE.ITEM_END; ++i)
         {
             int iIndex = SingletonMonoBehaviour<ShopMgr>.Instance.GetEquipItemIndex(i);
             ChangePlayerItem((SHOP_ITEM_TYPE)i, iIndex);

@@ -175,7 +175,7 @@ public class PlayerSkill : MonoBehaviour
                 m_CoverObj.fillAmount = 1f;
                 // Skill 3 started WorkSong at OnClick and turns it off here using the base value
                 // only.
-                if (m_iIndex == 3)
+                if (m_iIndex == (int)GameMgr.SKILL_TYPE.WORK_SONG)
                     SingletonMonoBehaviour<DataMgr>.Instance.WorkSong(false, m_dSkillValue);
             }
         }
@@ -225,7 +225,7 @@ public class PlayerSkill : MonoBehaviour
 
         SingletonMonoBehaviour<ArtifactMgr>.Instance.GetArtifactKey(m_iIndex, ref m_strCoolTimeArtifact, ref m_strAmplificationArtifact);
 
-        if (m_iIndex == 1)
+        if (m_iIndex == (int)GameMgr.SKILL_TYPE.INFINITY_SPADE)
         {
             GameObject SpadeObj = Instantiate(SingletonMonoBehaviour<ObjMgr>.Instance.GetPrefab("InfinitySpade")) as GameObject;
             // Attack distance is the reciprocal of the skill value, e.g. 0.5 gives 2.
@@ -239,7 +239,7 @@ public class PlayerSkill : MonoBehaviour
 
 
         }
-        else if (m_iIndex == 3)
+        else if (m_iIndex == (int)GameMgr.SKILL_TYPE.WORK_SONG)
         {
             if (SingletonMonoBehaviour<DataMgr>.Instance.GetUseArtifact(m_strAmplificationArtifact))
                 SingletonMonoBehaviour<DataMgr>.Instance.WorkSong(true, m_dSkillValue + SingletonMonoBehaviour<DataMgr>.Instance.GetUseArtifactInfo(m_strAmplificationArtifact).m_iCurrntValue);

@@ -150,7 +150,7 @@ public class RewardGold : MonoBehaviour
             double GetGold = 0.0;
             // Past one day the rate drops from 0.025 to 0.015 stage gold per minute; for example
             // 2000 minutes gives 2000 × 0.015 = 30 stage gold.
-            if (iTotalTimeCnt > 1440)//24시간이상
+            if (iTotalTimeCnt > g_iRewardDay)//24시간이상
             {
                 GetGold = StageGold * iTotalTimeCnt * 0.15 / 10;
             }

@@ -8,7 +8,7 @@ public class Titan : MonoBehaviour
 {
     void Start()
     {
-		int iIndex = SingletonMonoBehaviour<ShopMgr>.Instance.GetEquipItemIndex(3);  
+		int iIndex = SingletonMonoBehaviour<ShopMgr>.Instance.GetEquipItemIndex((int)SHOP_ITEM_TYPE.ITEM_TITAN);  
 
         if (iIndex == (int)TITAN_TYPE.Titan_None)
             return;

@@ -26,7 +26,7 @@ public class TouchAtt : MonoBehaviour {
         else
             return;
 
-        if ( SingletonMonoBehaviour<GameMgr>.Instance.GetSkillActive(0) == true)
+        if ( SingletonMonoBehaviour<GameMgr>.Instance.GetSkillActive((int)GameMgr.SKILL_TYPE.STORM_STRIKE) == true)
             return;
 
 
