@@ -147,8 +147,9 @@ public class ShopItemEquipButton : CallPopup
         // reached while the shop is open.
         if(m_tItemInfo.m_eCostType == COST_TYPE.COST_GRADE && SingletonMonoBehaviour<DataMgr>.Instance.Grade >= m_tItemInfo.m_iPrice)
         {
+            if (m_bBuyItem == false)
+                SingletonMonoBehaviour<ShopMgr>.Instance.SetBuyData(m_eItemType, m_iIndex);
             m_bBuyItem = true;
-            SingletonMonoBehaviour<ShopMgr>.Instance.SetBuyData(m_eItemType, m_iIndex);
             
             SetItemLabel(m_bBuyItem);
         }
