@@ -64,10 +64,10 @@ public class RewardGold : MonoBehaviour
         }
         if(m_bInit)
         {
-            // Each date field is compared on its own, months by their real length in days; for
-            // example 1 day and 30 minutes later gives 1440 + 30 = 1470.
+            // Each date field is compared on its own, months by their real length in days (a month
+            // never saved as January); for example 1 day and 30 minutes later gives 1440 + 30 = 1470.
             int iYear = (Now.Year - PlayerPrefs.GetInt("Year")) * g_iRewardYear;
-            int iMonth = (new DateTime(Now.Year, Now.Month, 1) - new DateTime(Now.Year, PlayerPrefs.GetInt("Month"), 1)).Days * g_iRewardDay;
+            int iMonth = (new DateTime(Now.Year, Now.Month, 1) - new DateTime(Now.Year, Math.Max(1, PlayerPrefs.GetInt("Month")), 1)).Days * g_iRewardDay;
             int iDay = (Now.Day - PlayerPrefs.GetInt("day")) * g_iRewardDay;
             int iHour = (Now.Hour - PlayerPrefs.GetInt("Hour")) * g_iRewardHour;
             int iMinute = Now.Minute - PlayerPrefs.GetInt("Minute");
@@ -128,7 +128,7 @@ public class RewardGold : MonoBehaviour
         }
 
         int iYear = (Now.Year - PlayerPrefs.GetInt("Year")) * g_iRewardYear;
-        int iMonth = (new DateTime(Now.Year, Now.Month, 1) - new DateTime(Now.Year, PlayerPrefs.GetInt("Month"), 1)).Days * g_iRewardDay;
+        int iMonth = (new DateTime(Now.Year, Now.Month, 1) - new DateTime(Now.Year, Math.Max(1, PlayerPrefs.GetInt("Month")), 1)).Days * g_iRewardDay;
         int iDay = (Now.Day - PlayerPrefs.GetInt("day")) * g_iRewardDay;
         int iHour = (Now.Hour - PlayerPrefs.GetInt("Hour")) * g_iRewardHour;
         int iMinute = Now.Minute - PlayerPrefs.GetInt("Minute");

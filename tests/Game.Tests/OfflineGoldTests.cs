@@ -67,6 +67,19 @@ public class OfflineGoldTests : IClassFixture<GameServer>
         World.AssertClean();
     }
 
+    // A first start ended with no quit saves BeginGame but no time: the next start counts from
+    // year 0 and pays the three-day cap.
+    [Fact]
+    public void StartAfterAFirstSessionThatSavedNoTimePaysTheCap()
+    {
+        World.Start();
+        World.Start(World.DataDir);
+        Assert.Equal(0, PlayerPrefs.GetInt("Month"));
+        World.Do("click BonusGold", "wait 3");
+        Assert.Equal(Math.Ceiling(StageGold * 4320 * 0.015), World.Data.Gold, 6);
+        World.AssertClean();
+    }
+
     // A clock set back flags the device; offline the button then asks for the internet.
     [Fact]
     public void ClockSetBackAsksForInternetInsteadOfPaying()
